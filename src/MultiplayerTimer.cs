@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+public class MultiplayerTimer : MonoBehaviour
+{
+    public LocalizedLabelCanvas timerText;
+
+    public static Action endTime;
+
+    public int tier;
+
+    public DateTime end;
+
+    public int resetTime;
+
+    private void OnEnable()
+    {
+        tier = InGameTSVManager.instance.GetTier(StageController.s_currentStageID);
+        end = MultiplayerController.GetTime(tier);
+        resetTime = InGameTSVManager.instance.GetRewardsResetTimeMultiplayer(tier);
+    }
+
+    private void Update()
+    {
+        // The rewards reset resetTime hours after the tier's stored time; e.g. with end at 10:00
+        // and resetTime 24, the timer runs until 10:00 the next day.
+        if (end.AddHours(resetTime) > DateTime.Now)
+        {
+            timerText.gameObject.SetActive(value: true);
+            TimeSpan timeSpan = end.AddHours(resetTime) - DateTime.Now;
+            // Pads each part to two digits, e.g. 7 becomes "07". Only the Hours component is used,
+            // so a remaining span of over a day drops its days.
+            string text = ((timeSpan.Hours <= 9) ? ("0" + timeSpan.Hours) : timeSpan.Hours.ToString());
+            string text2 = ((timeSpan.Minutes <= 9) ? ("0" + timeSpan.Minutes) : timeSpan.Minutes.ToString());
+            string text3 = ((timeSpan.Seconds <= 9) ? ("0" + timeSpan.Seconds) : timeSpan.Seconds.ToString());
+            timerText.localizationParams = new string[3] { text, text2, text3 };
+            timerText.Refresh();
+        }
+        else
+        {
+            timerText.gameObject.SetActive(value: false);
+            // After expiry this fires every frame while the object stays enabled, so subscribers
+            // must tolerate repeated calls.
+            if (endTime != null)
+            {
+                endTime();
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PlayerMusic: MonoBehaviour {
+    /// <summary>
+    /// Works only where the Android Java bridge and this plugin class exist.
+    /// </summary>
+    public static bool IsMusicActive()
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.mivefen.ismusicactive.UnityPlugin");
+        return jc.CallStatic<bool>("isMusicActive");
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class PlayerLevelUpRewardNormal
+{
+	public int 	rewardId;
+	public int 	softAmmount;
+	public int 	hardAmmount;
+	public int 	carId;
+	public string 	grafId;
+	public int 	forPlayerLevel;
+
+	private string LogTag = "[PlayerLevelUpRewardNormal] ";
+
+	public void Log(){
+	}
+}
+
+/// <summary>
+/// Premium rewards add a drop chance on top of the normal reward fields.
+/// </summary>
+public class PlayerLevelUpRewardPremium : PlayerLevelUpRewardNormal
+{
+
+	public float	 rewardChance;
+	private string LogTag = "[PlayerLevelUpRewardPremium] ";
+
+	/// <summary>
+	/// Hides the base Log rather than overriding it, so a base-typed reference calls the base
+	/// version.
+	/// </summary>
+	public void Log(){
+	}
+}
