@@ -1,5 +1,5 @@
 using UnityEngine;
-using TBE.Rater.Standard;
+using MIVEFEN.Rater.Standard;
 
 /// <summary>
 /// Rating prompt window; every exit path clears Global.showRater so the prompt is not requested

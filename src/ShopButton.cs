@@ -1,4 +1,5 @@
 using UnityEngine;
+using MIVEFEN.Ads;
 
 public class ShopButton : Touchable
 {
