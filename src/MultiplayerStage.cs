@@ -77,8 +77,8 @@ public class MultiplayerStage : MonoBehaviour
 
 		Multiplayer.RegisterMultiplayerStage(this);
 
-		// Hides the panel unless story mode, tutorial and the kill switch all allow multiplayer.
-		if (!Multiplayer.isStoryMode || !TutorialController.tutorialOn || !KIllSwitch.multiplayerAvailable())
+		// Hides the panel outside story mode, during the tutorial or when the kill switch is off.
+		if (!Multiplayer.isStoryMode || TutorialController.tutorialOn || !KIllSwitch.multiplayerAvailable())
 		{
 			Hide();
 		}

@@ -35,8 +35,8 @@ public class ShopAlertIcon : MonoBehaviour
     {
         if (avalibleDate != null)
         {
-            // Rechecks once the free-case time has passed, but only while this object is inactive.
-            if (avalibleDate < DateTime.Now && !gameObject.activeSelf)
+            // Rechecks once the free-case time has passed while the icon is hidden.
+            if (avalibleDate < DateTime.Now && !icon.activeSelf)
             {
                 Refresh();
             }

@@ -76,6 +76,7 @@ public class StageSummary : MonoBehaviour
             if (prevStars == 0 && _Stars.GetStars(StageController.s_currentStageID+1) == -1)
             {
                 AnalyticsManager.stage_win_info_GameplayWin();
+                PlayerPrefs.SetInt("storyProgress", PlayerPrefs.GetInt("storyProgress", 0) + 1);
 
             }
             int stageCheck = _Stars.GetStars(StageController.s_currentStageID + 1);
@@ -180,9 +181,9 @@ public class StageSummary : MonoBehaviour
         ShopManager.instance.CreditBalance(totalMoneyCount, ShopManager.CurrencyType.soft);
 
         scorePhase = ScorePhase.afterCounting;
+	    resultWindow.AddToTotalMoney(totalMoneyCount);
         totalMoneyCount *= 2;
         totalMoney.text = totalMoneyCount.ToString();
-	    resultWindow.AddToTotalMoney(totalMoneyCount);
         
 	    
 	    doubleVideoText.text = Translations.Get("button_getDoubleCash_new") + " " + (totalMoneyCount * 2).ToString("N0") + "<quad material=1 size=65/>";

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The free-ride screen.
+/// </summary>
+public class FreeModeController : MonoBehaviour
+{
+}

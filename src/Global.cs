@@ -1,0 +1,41 @@
+/// <summary>
+/// The game's session state shared by the menus and the race: mode, race type, scene and counters.
+/// </summary>
+public static class Global
+{
+    public enum PlayModeType
+    {
+        free_mode,
+        daily_race
+    }
+
+    public enum RaceTypeEnum
+    {
+        single,
+        multiplayer
+    }
+
+    public enum SceneType
+    {
+        city,
+        night_city
+    }
+
+    public static PlayModeType playModeType;
+    public static RaceTypeEnum raceMode;
+    public static SceneType sceneType;
+    public static bool isStoryMode;
+    public static bool isVipMode;
+    public static bool isMultiplayerMode;
+    public static bool showRater;
+    public static int dailyReward;
+    public static int RacesPlayed;
+    public static int SessionsCount;
+    public static string FavouriteCarName;
+
+    /// <summary>km/h to units (metres) per second.</summary>
+    public static float GetUnitySpeed(float speed)
+    {
+        return speed / 3.6f;
+    }
+}

@@ -1,0 +1,107 @@
+using UnityEngine;
+using System.Collections;
+using GameServer;
+
+/// <summary>
+/// Multiplayer session state: the local rider, the opponent found on the game server and the ghost race flags.
+/// </summary>
+public static class Multiplayer
+{
+    public static MultiplayerUser local;
+    public static MultiplayerUser online;
+    public static bool pause;
+    public static bool multiplayerAsynchronous;
+    public static bool endSearch;
+    public static float Distance;
+
+    static MultiplayerStage s_Stage;
+
+    public static bool isStoryMode
+    {
+        get { return Global.isStoryMode; }
+    }
+
+    public static bool tutorialOn
+    {
+        get { return TutorialController.tutorialOn; }
+    }
+
+    /// <summary>
+    /// The wandering pin on the ghost's line: local z between the edges.
+    /// </summary>
+    public static class PinSettings
+    {
+        public static float leftEdge = -2f;
+        public static float rightEdge = 2f;
+
+        public static float getNewZ()
+        {
+            return Random.Range(leftEdge, rightEdge);
+        }
+
+        public static float getSpeed()
+        {
+            return Random.Range(0.5f, 2f);
+        }
+
+        public static float getTime()
+        {
+            return Random.Range(0.5f, 2f);
+        }
+    }
+
+    public static void RegisterMultiplayerStage(MultiplayerStage stage)
+    {
+        s_Stage = stage;
+        RetrySearchPlayer();
+    }
+
+    public static void UnregisterMultiplayerStage()
+    {
+        s_Stage = null;
+    }
+
+    public static void RetrySearchPlayer()
+    {
+        if (s_Stage == null)
+            return;
+
+        if (!Connectivity.IsInternetConnected())
+            s_Stage.OfflineGame();
+        else if (!Social.localUser.authenticated)
+            s_Stage.NoAuthorization();
+        else if (StageController.s_currentStageID > PlayerPrefs.GetInt("storyProgress", 0))
+            s_Stage.LockStage();
+        else
+        {
+            s_Stage.RefreshGame();
+            s_Stage.StartCoroutine(Search(s_Stage));
+        }
+    }
+
+    static IEnumerator Search(MultiplayerStage stage)
+    {
+        yield return null;
+
+        if (endSearch || s_Stage != stage)
+            yield break;
+
+        int power = InGameTSVManager.instance.GetCarPower(GarageController.selectedCarIndex, GarageController.CurrentCarInfo.speed);
+        RecordedRun run = Matchmaker.Search(power);
+
+        local = new MultiplayerUser(Social.localUser.userName);
+        local.power = power;
+        local.carID = GarageController.selectedCarIndex;
+        local.position = Matchmaker.Rank(power);
+
+        online = new MultiplayerUser(run.name);
+        online.power = run.power;
+        online.position = run.position;
+        online.carID = run.car;
+        online.raceTime = run.raceTime;
+        online.endRace = run.end;
+        online.crash = run.crashSeconds;
+
+        stage.ShowPlayer(local, online);
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The story stage-select menu.
+/// </summary>
+public class StageMenu : MonoBehaviour
+{
+    public static event Action selectStage;
+
+    public string raceScene;
+
+    public void SelectStage(int stageId)
+    {
+        StageController.s_currentStageID = stageId;
+        if (selectStage != null)
+        {
+            selectStage();
+        }
+    }
+
+    public void PlayStage()
+    {
+        Global.isStoryMode = true;
+        SceneManager.LoadScene(raceScene);
+    }
+}

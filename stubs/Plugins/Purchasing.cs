@@ -1,0 +1,47 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): product metadata and a store that never takes payment.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    /// <summary>A product's localized price data.</summary>
+    public class ProductMetadata
+    {
+        public ProductMetadata(string localizedPriceString, string isoCurrencyCode, decimal localizedPrice)
+        {
+            this.localizedPriceString = localizedPriceString;
+            this.isoCurrencyCode = isoCurrencyCode;
+            this.localizedPrice = localizedPrice;
+        }
+
+        public string localizedPriceString { get; }
+        public string isoCurrencyCode { get; }
+        public decimal localizedPrice { get; }
+    }
+
+    /// <summary>The billing stand-in: knows only products a test registered; every purchase answers unpaid.</summary>
+    public static class StoreStandIn
+    {
+        static readonly Dictionary<string, ProductMetadata> products = new Dictionary<string, ProductMetadata>();
+
+        public static ProductMetadata GetMetadata(string productId)
+        {
+            return products.TryGetValue(productId, out ProductMetadata meta) ? meta : null;
+        }
+
+        public static void RegisterProduct(string productId, ProductMetadata meta)
+        {
+            products[productId] = meta;
+        }
+
+        public static void Purchase(string productId, Action<bool> done)
+        {
+            done(false);
+        }
+
+        internal static void Reset()
+        {
+            products.Clear();
+        }
+    }
+}
