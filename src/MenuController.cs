@@ -49,6 +49,9 @@ public class MenuController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The Back button (and the device's Escape key).
+    /// </summary>
     public void Back()
     {
         backAction();
@@ -70,6 +73,9 @@ public class MenuController : MonoBehaviour
         popupOneButton.gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// The one-button popup's button.
+    /// </summary>
     public void OneButtonPopupClick()
     {
         popupAction();

@@ -15,6 +15,9 @@ public class PackPopupController : MonoBehaviour
 
     System.Action previousBackAction;
 
+    /// <summary>The store's product ID of a pack is this prefix plus the pack's IAPID.</summary>
+    public const string StorePrefix = "com.syrivex.and.best_moto_race.iap.";
+
     void OnEnable()
     {
         // With no current pack, every field keeps whatever it showed before.
@@ -22,7 +25,7 @@ public class PackPopupController : MonoBehaviour
         {
             // The product ID is the fixed store prefix plus the pack's IAPID, so the pack's IAPID
             // alone decides which store price is shown.
-            string id = string.Format("com.syrivex.and.best_moto_race.iap.{0}", StarterPack.CurrentPack.IAPID);
+            string id = StorePrefix + StarterPack.CurrentPack.IAPID;
             _Price.text = ShopManager.instance.GetPrice(id);
 
             _CarIcon.sprite = CarsData.instance.cars[StarterPack.CurrentPack.CarOrder].carSprite;

@@ -16,7 +16,7 @@ public class StarterPack : MonoBehaviour
     public void TryBuying()
     {
         StarterPackData bought = CurrentPack;
-        StoreStandIn.Purchase("com.syrivex.and.best_moto_race.iap." + bought.IAPID, paid =>
+        StoreStandIn.Purchase(PackPopupController.StorePrefix + bought.IAPID, paid =>
         {
             if (!paid)
             {

@@ -297,7 +297,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void NewRaterRewardOnceAnswerKeptFeedbackSent()
+    public void NewRaterRewardOnceAndFeedback()
     {
         Host.Reset();
         Menu();
@@ -371,7 +371,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void OneButtonPopupBackActionGivenBack()
+    public void OneButtonPopupBackAction()
     {
         Host.Reset();
         var menu = Menu();
@@ -419,7 +419,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void PlayerListSortsByDistanceAndEliminatesTheLast()
+    public void PlayerListSortsAndEliminates()
     {
         Host.Reset();
         var list = Inactive<PlayerList>();

@@ -253,7 +253,7 @@ public class ShopTests
         Setup();
         var pack = Make<StarterPack>();
         StarterPack.CurrentPack = new StarterPackData { IAPID = "starter", CarOrder = 2, CashAmount = 5000, HardAmount = 40, NoAds = 1, NearMissBonus = 1 };
-        StoreStandIn.RegisterProduct("com.syrivex.and.best_moto_race.iap.starter", new ProductMetadata("$4.99", "USD", 4.99m));
+        StoreStandIn.RegisterProduct(PackPopupController.StorePrefix + "starter", new ProductMetadata("$4.99", "USD", 4.99m));
         var popup = Off<PackPopupController>();
         foreach (FieldInfo f in typeof(PackPopupController).GetFields(Private))
             if (f.FieldType != typeof(Action))
