@@ -71,24 +71,86 @@ public class InGameTSVManager
         return float.Parse(table[row][column], CultureInfo.InvariantCulture);
     }
 
-    private float Stage(int stageId, string column) { return Value(stages, stageId, column); }
-    private float Car(int carId, string column) { return Value(cars, carId, column); }
-    private float Curve(int id, string column) { return Value(curves, id, column); }
+    private float Stage(int stageId, string column)
+    {
+        return Value(stages, stageId, column);
+    }
+
+    private float Car(int carId, string column)
+    {
+        return Value(cars, carId, column);
+    }
+
+    private float Curve(int id, string column)
+    {
+        return Value(curves, id, column);
+    }
 
     // Curve sets (CurveWorldManager)
-    public float WorldLeftChance(int id) { return Curve(id, "left"); }
-    public float WorldRightChance(int id) { return Curve(id, "right"); }
-    public float WorldStraightChance(int id) { return Curve(id, "straight"); }
-    public float WorldUpChance(int id) { return Curve(id, "up"); }
-    public float WorldDownChance(int id) { return Curve(id, "down"); }
-    public float WorldFlatChance(int id) { return Curve(id, "flat"); }
-    public float WorldInitTimeRange(int id, int index) { return Curve(id, "initTime" + index); }
-    public float WorldUpAngleRange(int id, int index) { return Curve(id, "upAngle" + index); }
-    public float WorldDownAngleRange(int id, int index) { return Curve(id, "downAngle" + index); }
-    public float WorldRightAngleRange(int id, int index) { return Curve(id, "rightAngle" + index); }
-    public float WorldLeftAngleRange(int id, int index) { return Curve(id, "leftAngle" + index); }
-    public float WorldNextTimeRange(int id, int index) { return Curve(id, "nextTime" + index); }
-    public float BendMod(int id) { return Curve(id, "bendMod"); }
+    public float WorldLeftChance(int id)
+    {
+        return Curve(id, "left");
+    }
+
+    public float WorldRightChance(int id)
+    {
+        return Curve(id, "right");
+    }
+
+    public float WorldStraightChance(int id)
+    {
+        return Curve(id, "straight");
+    }
+
+    public float WorldUpChance(int id)
+    {
+        return Curve(id, "up");
+    }
+
+    public float WorldDownChance(int id)
+    {
+        return Curve(id, "down");
+    }
+
+    public float WorldFlatChance(int id)
+    {
+        return Curve(id, "flat");
+    }
+
+    public float WorldInitTimeRange(int id, int index)
+    {
+        return Curve(id, "initTime" + index);
+    }
+
+    public float WorldUpAngleRange(int id, int index)
+    {
+        return Curve(id, "upAngle" + index);
+    }
+
+    public float WorldDownAngleRange(int id, int index)
+    {
+        return Curve(id, "downAngle" + index);
+    }
+
+    public float WorldRightAngleRange(int id, int index)
+    {
+        return Curve(id, "rightAngle" + index);
+    }
+
+    public float WorldLeftAngleRange(int id, int index)
+    {
+        return Curve(id, "leftAngle" + index);
+    }
+
+    public float WorldNextTimeRange(int id, int index)
+    {
+        return Curve(id, "nextTime" + index);
+    }
+
+    public float BendMod(int id)
+    {
+        return Curve(id, "bendMod");
+    }
 
     public int GetIDCurvedVipMode(int turnsLevel)
     {
@@ -96,24 +158,95 @@ public class InGameTSVManager
     }
 
     // Stages
-    public int StagesCount { get { return stages.Count; } }
-    public int GetObjectiv(int stageId) { return (int)Stage(stageId, "objective"); }
-    public int GetNearMissCount(int objectiveId, int stageId) { return (int)Stage(stageId, "objAmount"); }
-    public int GetBonusObjectiv(int stageId) { return (int)Stage(stageId, "bonusObjective"); }
-    public int GetObjAmount(int objectiveId, int stageId) { return (int)Stage(stageId, "bonusAmount"); }
-    public float StageInitTime(int stageId) { return Stage(stageId, "time"); }
-    public float StageReviveTime(int stageId) { return Stage(stageId, "reviveTime"); }
-    public int GetTimeOfDay(int stageId) { return (int)Stage(stageId, "timeOfDay"); }
-    public int GetReward(int stageId, int stars) { return stars * (int)Stage(stageId, "reward"); }
-    public int GetRewardForRepeating(int stageId, int stars) { return stars * (int)Stage(stageId, "repeatReward"); }
-    public int GetExp(int stageId) { return (int)Stage(stageId, "exp"); }
-    public int CashNearMiss(int stageId) { return (int)Stage(stageId, "dailyCash"); }
-    public int TimeReviveCountTimeAttack(int stageId) { return (int)Stage(stageId, "timeRevives"); }
-    public int ReviveAdAmount(int stageId) { return (int)Stage(stageId, "adRevives"); }
-    public int ReviveHardAmount(int stageId) { return (int)Stage(stageId, "hardRevives"); }
-    public int ReviveHardCost(int stageId) { return (int)Stage(stageId, "hardCost"); }
-    public int ReviveHardCostIteration(int stageId) { return (int)Stage(stageId, "hardCostStep"); }
-    public int GetTier(int stageId) { return (int)Stage(stageId, "tier"); }
+    public int StagesCount
+    {
+        get { return stages.Count; }
+    }
+
+    public int GetObjectiv(int stageId)
+    {
+        return (int)Stage(stageId, "objective");
+    }
+
+    public int GetNearMissCount(int objectiveId, int stageId)
+    {
+        return (int)Stage(stageId, "objAmount");
+    }
+
+    public int GetBonusObjectiv(int stageId)
+    {
+        return (int)Stage(stageId, "bonusObjective");
+    }
+
+    public int GetObjAmount(int objectiveId, int stageId)
+    {
+        return (int)Stage(stageId, "bonusAmount");
+    }
+
+    public float StageInitTime(int stageId)
+    {
+        return Stage(stageId, "time");
+    }
+
+    public float StageReviveTime(int stageId)
+    {
+        return Stage(stageId, "reviveTime");
+    }
+
+    public int GetTimeOfDay(int stageId)
+    {
+        return (int)Stage(stageId, "timeOfDay");
+    }
+
+    public int GetReward(int stageId, int stars)
+    {
+        return stars * (int)Stage(stageId, "reward");
+    }
+
+    public int GetRewardForRepeating(int stageId, int stars)
+    {
+        return stars * (int)Stage(stageId, "repeatReward");
+    }
+
+    public int GetExp(int stageId)
+    {
+        return (int)Stage(stageId, "exp");
+    }
+
+    public int CashNearMiss(int stageId)
+    {
+        return (int)Stage(stageId, "dailyCash");
+    }
+
+    public int TimeReviveCountTimeAttack(int stageId)
+    {
+        return (int)Stage(stageId, "timeRevives");
+    }
+
+    public int ReviveAdAmount(int stageId)
+    {
+        return (int)Stage(stageId, "adRevives");
+    }
+
+    public int ReviveHardAmount(int stageId)
+    {
+        return (int)Stage(stageId, "hardRevives");
+    }
+
+    public int ReviveHardCost(int stageId)
+    {
+        return (int)Stage(stageId, "hardCost");
+    }
+
+    public int ReviveHardCostIteration(int stageId)
+    {
+        return (int)Stage(stageId, "hardCostStep");
+    }
+
+    public int GetTier(int stageId)
+    {
+        return (int)Stage(stageId, "tier");
+    }
 
     /// <summary>Stars by the time left at the finish: the star3/star2 columns are the least seconds left for 3 and 2 stars.</summary>
     public int GetStars(int stageId, float time)
@@ -128,37 +261,142 @@ public class InGameTSVManager
     }
 
     // Objectives
-    public int GetObjectivesType(int objectiveId, int stageId) { return (int)Value(objectives, objectiveId, "type"); }
-    public int GetBonusObjType(int objectiveId, int stageId) { return (int)Value(objectives, objectiveId, "type"); }
-    public bool IsOneLifeObjective(int objectiveId) { return Value(objectives, objectiveId, "oneLife") == 1; }
-    public bool IsCrashEndingObjective(int objectiveId) { return Value(objectives, objectiveId, "crashEnds") == 1; }
+    public int GetObjectivesType(int objectiveId, int stageId)
+    {
+        return (int)Value(objectives, objectiveId, "type");
+    }
+
+    public int GetBonusObjType(int objectiveId, int stageId)
+    {
+        return (int)Value(objectives, objectiveId, "type");
+    }
+
+    public bool IsOneLifeObjective(int objectiveId)
+    {
+        return Value(objectives, objectiveId, "oneLife") == 1;
+    }
+
+    public bool IsCrashEndingObjective(int objectiveId)
+    {
+        return Value(objectives, objectiveId, "crashEnds") == 1;
+    }
 
     // Scoring
-    public int NearMissY { get { return (int)Value(settings, 0, "NearMissY"); } }
-    public int NearMissU { get { return (int)Value(settings, 0, "NearMissU"); } }
-    public int NearMissJ { get { return (int)Value(settings, 0, "NearMissJ"); } }
-    public int OverTakeO { get { return (int)Value(settings, 0, "OverTakeO"); } }
-    public int OverTakeP { get { return (int)Value(settings, 0, "OverTakeP"); } }
-    public int OverTakeA { get { return (int)Value(settings, 0, "OverTakeA"); } }
-    public float ResetT { get { return Value(settings, 0, "ResetT"); } }
-    public float Curb(int sceneType) { return Value(scenes, sceneType, "curb"); }
+    public int NearMissY
+    {
+        get { return (int)Value(settings, 0, "NearMissY"); }
+    }
+
+    public int NearMissU
+    {
+        get { return (int)Value(settings, 0, "NearMissU"); }
+    }
+
+    public int NearMissJ
+    {
+        get { return (int)Value(settings, 0, "NearMissJ"); }
+    }
+
+    public int OverTakeO
+    {
+        get { return (int)Value(settings, 0, "OverTakeO"); }
+    }
+
+    public int OverTakeP
+    {
+        get { return (int)Value(settings, 0, "OverTakeP"); }
+    }
+
+    public int OverTakeA
+    {
+        get { return (int)Value(settings, 0, "OverTakeA"); }
+    }
+
+    public float ResetT
+    {
+        get { return Value(settings, 0, "ResetT"); }
+    }
+
+    public float Curb(int sceneType)
+    {
+        return Value(scenes, sceneType, "curb");
+    }
 
     // Cars: a value per upgrade level is the base column plus its step column per level.
-    private float Upgrade(int carId, string column, int level) { return Car(carId, column) + Car(carId, column + "Step") * level; }
-    public float GetExtraTimeMod(int carIndex, int extraTimeLevel) { return 1 + Car(carIndex, "extraTimeStep") * extraTimeLevel; }
-    public float GetAccelerationUpgrade(int carId, int level) { return Upgrade(carId, "acc", level); }
-    public float GetBrakingUpgrade(int carId, int level) { return Upgrade(carId, "brake", level); }
-    public float GetCarSteering(int carId, int level) { return Upgrade(carId, "steer", level); }
-    public float GetNitroTime(int carId, int level) { return Upgrade(carId, "nitroTime", level); }
-    public int GetCarPower(int carIndex, int speedLevel) { return (int)Upgrade(carIndex, "power", speedLevel); }
-    public bool NitronAvaible(int carId) { return Car(carId, "nitro") > 0; }
-    public float GetNitroUpgrade(int carId) { return Car(carId, "nitroPower"); }
-    public float GetNitroVmax(int carId) { return Car(carId, "nitroVmax"); }
-    public float GetNitroReg(int carId) { return Car(carId, "nitroReg"); }
-    public float GetCarNearMissCash(int carId) { return Car(carId, "nearMissCash"); }
-    public float GetCarWrongWayCash(int carId) { return Car(carId, "wrongWayCash"); }
-    public float GetCarSpeedingCash(int carId) { return Car(carId, "speedingCash"); }
-    public float RotationMod(int carId) { return Car(carId, "rotation"); }
+    private float Upgrade(int carId, string column, int level)
+    {
+        return Car(carId, column) + Car(carId, column + "Step") * level;
+    }
+
+    public float GetExtraTimeMod(int carIndex, int extraTimeLevel)
+    {
+        return 1 + Car(carIndex, "extraTimeStep") * extraTimeLevel;
+    }
+
+    public float GetAccelerationUpgrade(int carId, int level)
+    {
+        return Upgrade(carId, "acc", level);
+    }
+
+    public float GetBrakingUpgrade(int carId, int level)
+    {
+        return Upgrade(carId, "brake", level);
+    }
+
+    public float GetCarSteering(int carId, int level)
+    {
+        return Upgrade(carId, "steer", level);
+    }
+
+    public float GetNitroTime(int carId, int level)
+    {
+        return Upgrade(carId, "nitroTime", level);
+    }
+
+    public int GetCarPower(int carIndex, int speedLevel)
+    {
+        return (int)Upgrade(carIndex, "power", speedLevel);
+    }
+
+    public bool NitronAvaible(int carId)
+    {
+        return Car(carId, "nitro") > 0;
+    }
+
+    public float GetNitroUpgrade(int carId)
+    {
+        return Car(carId, "nitroPower");
+    }
+
+    public float GetNitroVmax(int carId)
+    {
+        return Car(carId, "nitroVmax");
+    }
+
+    public float GetNitroReg(int carId)
+    {
+        return Car(carId, "nitroReg");
+    }
+
+    public float GetCarNearMissCash(int carId)
+    {
+        return Car(carId, "nearMissCash");
+    }
+
+    public float GetCarWrongWayCash(int carId)
+    {
+        return Car(carId, "wrongWayCash");
+    }
+
+    public float GetCarSpeedingCash(int carId)
+    {
+        return Car(carId, "speedingCash");
+    }
+
+    public float RotationMod(int carId)
+    {
+        return Car(carId, "rotation");
+    }
 
     public CarDefinition[] GetCarDefinitions()
     {
@@ -171,8 +409,15 @@ public class InGameTSVManager
     }
 
     // Multiplayer, shop and VIP
-    public int GetRewardsResetTimeMultiplayer(int tier) { return (int)Value(tiers, tier, "resetHours"); }
-    public float GetPrizeidCost(int caseIndex) { return Value(cases, caseIndex, "cost"); }
+    public int GetRewardsResetTimeMultiplayer(int tier)
+    {
+        return (int)Value(tiers, tier, "resetHours");
+    }
+
+    public float GetPrizeidCost(int caseIndex)
+    {
+        return Value(cases, caseIndex, "cost");
+    }
 
     public ShopItemParameters GetFreeCase()
     {

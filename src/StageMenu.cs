@@ -14,6 +14,10 @@ public class StageMenu : MonoBehaviour
     public void SelectStage(int stageId)
     {
         StageController.s_currentStageID = stageId;
+        if (StageController.Current != null)
+        {
+            StageController.Current.StageID = stageId;
+        }
         if (selectStage != null)
         {
             selectStage();

@@ -298,8 +298,6 @@ public class DataTests
         Assert.Equal("bonus_objective_2", bar.description.localizationId);
         Assert.Equal(new[] { "25" }, bar.description.localizationParams);
 
-        StageController.s_currentStageID = 2;
-        Add<StageController>();
         Add<StageMenu>().SelectStage(2);
         Assert.Equal("bonus_objective_0", bar.description.localizationId);
         Assert.Equal(new[] { "20" }, bar.description.localizationParams);
