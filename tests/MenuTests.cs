@@ -342,12 +342,18 @@ public class MenuTests
         string[] fields = { "_Nickname", "_OneWayScore", "_TwoWayScore", "_TimeScore", "_TotalDistance", "_HighestSpeed", "_HighestNearMiss", "_FavouriteCar", "_TotalCrashes" };
         foreach (string f in fields)
             Set(profile, f, Text());
+        Set(profile, "_Avatar", Make<SpriteRenderer>());
         Action before = () => { };
         menu.backAction = before;
         profile.ShowProfile();
         Host.Step();
         var shown = Array.ConvertAll(fields, f => Get<TextMesh>(profile, f).text);
         Assert.Equal(new[] { "Player", "1200", "0", "0", "12.3 km", "201.1 km/h", "0", "Bolt", "0" }, shown);
+        Assert.Null(Get<SpriteRenderer>(profile, "_Avatar").sprite);
+        Host.SignedIn = true;
+        Social.localUser.Authenticate(ok => { });
+        Host.Step();
+        Assert.NotNull(Get<SpriteRenderer>(profile, "_Avatar").sprite);
 
         menu.Back();
         Assert.False(profile.gameObject.activeSelf);

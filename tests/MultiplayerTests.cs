@@ -207,9 +207,10 @@ public class MultiplayerTests
         bool ended = false;
         MultiplayerTimer.endTime = () => ended = true;
         MultiplayerTimer timer = Make<MultiplayerTimer>(t => t.timerText.gameObject.AddComponent<Text>());
+        timer.timerText.localizationId = "multiplayer_timer";
         Host.Step();
         Assert.True(timer.timerText.gameObject.activeSelf);
-        Assert.Equal(new[] { "23", "59" }, timer.timerText.localizationParams[..2]);
+        Assert.StartsWith("Rewards reset in 23:59:", timer.timerText.text);
         Assert.False(ended);
 
         timer.end = DateTime.Now.AddHours(-24).AddSeconds(-1);

@@ -32,7 +32,8 @@ namespace UnityEngine
             internal bool signedIn;
 
             public string userName => Host.UserName;
-            public Texture2D image => null;
+            // No art here: a signed-in user's avatar is a blank placeholder image.
+            public Texture2D image => signedIn ? avatar : null;
             public bool authenticated => signedIn;
             public ILocalUser localUser => this;
 
@@ -44,6 +45,7 @@ namespace UnityEngine
         }
 
         static readonly LocalUser user = new LocalUser();
+        static readonly Texture2D avatar = new Texture2D(96, 96);
 
         public static ILocalUser localUser => user;
         public static ISocialPlatform Active => user;
