@@ -9,7 +9,7 @@ public class LocalizedLabel : MonoBehaviour
 
     public string[] localizationParams;
 
-    public string text
+    public virtual string text
     {
         get { return GetComponent<TextMesh>().text; }
         set { GetComponent<TextMesh>().text = value; }
