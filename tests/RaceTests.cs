@@ -482,7 +482,7 @@ public class RaceTests
         Host.Run(2f);
         Assert.True(counted);
 
-        gi.Pause();
+        Host.Pause(true);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(gi.pauseWindow.activeSelf);
         GameButton resume = Add<GameButton>("Resume");

@@ -152,10 +152,10 @@ namespace UnityEngine
             return c.mark < frame && (!(w is WaitForSeconds) || Time.now >= c.until - 1e-6);
         }
 
-        static void Broadcast(string message)
+        internal static void Broadcast(string message, object arg = null)
         {
             foreach (var b in behaviours.ToArray())
-                if (b.live && b.started && !b.destroyed) Call(b, message);
+                if (b.live && b.started && !b.destroyed) Call(b, message, arg);
         }
 
         static void RunInvokes()

@@ -49,6 +49,9 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => Input.Press(key.ToString());
         public static void PressKey(string name) => Input.Press(name);
 
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause.</summary>
+        public static void Pause(bool paused) => EngineLoop.Broadcast("OnApplicationPause", paused);
+
         public static void LoadScene(string name)
         {
             Time.level = 0;
