@@ -268,7 +268,7 @@ public class InGameTSVManager
 
     public int GetBonusObjType(int objectiveId, int stageId)
     {
-        return (int)Value(objectives, objectiveId, "type");
+        return GetObjectivesType(objectiveId, stageId);
     }
 
     public bool IsOneLifeObjective(int objectiveId)
