@@ -43,6 +43,7 @@ public class ShopControllerNew : MonoBehaviour
     public static void FinishShopTutorial()
     {
         PlayerPrefs.SetInt(TutorialKey, 2);
+        ItemBought();
     }
 
     public static void ItemBought()
@@ -55,7 +56,21 @@ public class ShopControllerNew : MonoBehaviour
 
     void OnEnable()
     {
+        buyItem += RefreshButtons;
         Refresh(null);
+    }
+
+    void OnDisable()
+    {
+        buyItem -= RefreshButtons;
+    }
+
+    void RefreshButtons()
+    {
+        foreach (ShopButton button in content.GetComponentsInChildren<ShopButton>())
+        {
+            button.Refresh();
+        }
     }
 
     void LateUpdate()

@@ -54,6 +54,9 @@ public class ShopManager : MonoBehaviour
             }
             CreditBalance(item.GetSoft(), CurrencyType.soft);
             CreditBalance(item.GetHard(), CurrencyType.hard);
+            PlayerPrefs.SetInt("vipPoints", PlayerPrefs.GetInt("vipPoints", 0) + item.vip_points_amount);
+            if (item.case_id > 0)
+                MenuController.instance.caseWindows.TryShowCaseWindows(item.case_id - 1);
             ShopControllerNew.ItemBought();
         });
     }

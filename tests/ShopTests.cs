@@ -77,11 +77,22 @@ public class ShopTests
     {
         var button = Off<ShopButton>();
         button.controller = Item(row);
+        button.transform.parent = button.controller.transform;
         button.priceText = Make<TextMesh>(button);
         button.ammout = Make<TextMesh>(button);
         button.ammountIcon = Make<SpriteRenderer>(button);
+        button.controller.gameObject.SetActive(row != null);
         button.gameObject.SetActive(true);
         return button;
+    }
+
+    static ShopControllerNew Shop()
+    {
+        var shop = Off<ShopControllerNew>();
+        shop.itemPrefab = Button(null).controller;
+        shop.content = new GameObject().transform;
+        shop.gameObject.SetActive(true);
+        return shop;
     }
 
     static void Expire(string key, double hoursAgo)
@@ -129,29 +140,35 @@ public class ShopTests
         Assert.True(freeCase.timer.gameObject.activeSelf);
         Assert.Equal(new[] { "03", "59" }, freeCase.timer.localizationParams[..2]);
 
-        var shop = Off<ShopControllerNew>();
-        shop.itemPrefab = Item();
-        shop.itemPrefab.gameObject.SetActive(false);
-        shop.content = new GameObject().transform;
-        shop.gameObject.SetActive(true);
+        var shop = Shop();
         Assert.Equal(8, shop.content.childCount);
 
         Expire("packStart_special_1", 49);
         Host.Step();
         Assert.Equal(7, shop.content.childCount);
+        shop.gameObject.SetActive(false);
     }
 
     [Fact]
-    public void UnpaidStorePurchaseGrantsNothing()
+    public void UnpaidStorePurchaseGrantsNothingPaidGrantsVipAndCase()
     {
         Setup();
         StoreStandIn.RegisterProduct("hard_1", new ProductMetadata("$0.99", "USD", 0.99m));
+        StoreStandIn.SetPaid("special_1");
         var button = Button(Row(6));
         Assert.Equal("$0.99", button.priceText.text);
 
         button.OnTouchUp();
+        Host.Step();
         Assert.Equal(0m, Hard);
         Assert.Equal(Translations.Get("popupTitle_purchaseFailed"), menu.popupOneButton.text.text);
+
+        button = Button(Row(3));
+        button.OnTouchUp();
+        button.OnTouchUp();
+        Host.Step();
+        Assert.Equal(1.25f, InGameTSVManager.instance.GetVipModeLevelCap().GetBonusRace());
+        Assert.True(menu.caseWindows.windows[0].activeSelf);
     }
 
     [Fact]
@@ -174,27 +191,33 @@ public class ShopTests
     }
 
     [Fact]
-    public void TutorialCaseFreeThenFreeCaseOnceThenTimed()
+    public void TutorialCaseFreeThenPaidCaseNeedsGemsThenFreeCaseOnce()
     {
         Setup();
         PlayerPrefs.DeleteKey("shopTutorial");
-        Credit();
-        var paid = Button(Row(2));
+        var shop = Shop();
+        Func<int, ShopButton> button = i => shop.content.GetChild(i).GetComponentInChildren<ShopButton>();
         Assert.True(ShopControllerNew.ShowTutorial());
-        paid.OnTouchUp();
+        Assert.Equal("FREE", button(1).priceText.text);
+        button(2).OnTouchUp();
         Assert.True(menu.caseWindows.windows[2].activeSelf);
         Assert.False(ShopControllerNew.ShowTutorial());
-        Assert.Equal("120", paid.ammout.text);
 
-        var button = Button(Row(0));
-        Assert.Equal("FREE", button.priceText.text);
-        button.OnTouchUp();
-        Assert.Equal(100m, Hard);
+        button(1).OnTouchUp();
+        Assert.True(menu.popupOneButton.gameObject.activeSelf);
+        Credit();
+        button(1).OnTouchUp();
+        Assert.Equal(50m, Hard);
+
+        Assert.Equal("FREE", button(0).priceText.text);
+        button(0).OnTouchUp();
+        Assert.Equal(50m, Hard);
         Assert.True(menu.caseWindows.windows[0].activeSelf);
         Assert.InRange((Row(0).SinceWhenAvailable() - DateTime.Now).TotalHours, 3.9, 4);
 
-        button.OnTouchUp();
-        Assert.Equal(80m, Hard);
+        button(0).OnTouchUp();
+        Assert.Equal(30m, Hard);
+        shop.gameObject.SetActive(false);
     }
 
     [Fact]
@@ -268,8 +291,10 @@ public class ShopTests
         Assert.NotSame(back, menu.backAction);
 
         popup.Buy();
-        Assert.Same(back, menu.backAction);
+        Host.Step();
         Assert.True(menu.popupOneButton.gameObject.activeSelf);
+        menu.OneButtonPopupClick();
+        Assert.Same(back, menu.backAction);
         Assert.Equal(0m, Hard);
     }
 }

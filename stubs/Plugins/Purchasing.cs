@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): product metadata and a store that never takes payment.
+// Stand-in for Unity IAP (UnityEngine.Purchasing): product metadata and a store that answers on a later frame and takes payment only for a product a test set paid.
 using System;
 using System.Collections.Generic;
 
@@ -19,10 +19,11 @@ namespace UnityEngine.Purchasing
         public decimal localizedPrice { get; }
     }
 
-    /// <summary>The billing stand-in: knows only products a test registered; every purchase answers unpaid.</summary>
+    /// <summary>The billing stand-in: knows only products a test registered; a purchase answers on the next frame, unpaid unless a test set the product paid.</summary>
     public static class StoreStandIn
     {
         static readonly Dictionary<string, ProductMetadata> products = new Dictionary<string, ProductMetadata>();
+        static readonly HashSet<string> paid = new HashSet<string>();
 
         public static ProductMetadata GetMetadata(string productId)
         {
@@ -34,14 +35,20 @@ namespace UnityEngine.Purchasing
             products[productId] = meta;
         }
 
+        public static void SetPaid(string productId)
+        {
+            paid.Add(productId);
+        }
+
         public static void Purchase(string productId, Action<bool> done)
         {
-            done(false);
+            EngineLoop.nextFrame.Add(() => done(paid.Contains(productId)));
         }
 
         internal static void Reset()
         {
             products.Clear();
+            paid.Clear();
         }
     }
 }

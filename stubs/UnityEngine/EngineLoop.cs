@@ -22,6 +22,8 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> toDestroy = new List<Object>();
+        /// <summary>Callbacks that plug-ins answer with on the next frame, run after Update.</summary>
+        internal static readonly List<Action> nextFrame = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame, fixedSteps;
         static double fixedTime;
@@ -171,10 +173,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: Start, fixed steps (FixedUpdate, physics), Update, invokes, coroutines, LateUpdate, end of frame, destroys.</summary>
+        /// <summary>One frame: Start, fixed steps (FixedUpdate, physics), Update, plug-in answers, invokes, coroutines, LateUpdate, end of frame, destroys.</summary>
         internal static void Step(float dt)
         {
             frame++;
+            Action[] answers = nextFrame.ToArray();
+            nextFrame.Clear();
             Input.NextFrame();
             Time.Advance(dt);
             foreach (var b in behaviours.ToArray())
@@ -195,6 +199,7 @@ namespace UnityEngine
                 Time.inFixed = false;
             }
             Broadcast("Update");
+            foreach (Action answer in answers) answer();
             RunInvokes();
             Resume(DueThisFrame);
             Broadcast("LateUpdate");
@@ -263,6 +268,7 @@ namespace UnityEngine
             foreach (var c in coroutines) c.done = true;
             coroutines.Clear();
             toDestroy.Clear();
+            nextFrame.Clear();
             frame = fixedSteps = 0;
             fixedTime = 0;
         }
