@@ -66,6 +66,7 @@ public static class Multiplayer
         if (s_Stage == null)
             return;
 
+        online = null;
         if (!Connectivity.IsInternetConnected())
             s_Stage.OfflineGame();
         else if (!Social.localUser.authenticated)

@@ -6,10 +6,11 @@ public class MultiplayerController : MonoBehaviour
 {
     public bool finish;
 
-    public static DateTime GetTime(int tier)
+    /// <summary>The tier's period start; a restart starts a new period now.</summary>
+    public static DateTime GetTime(int tier, bool restart = false)
     {
         string key = "multiplayerTime" + tier;
-        if (!PlayerPrefs.HasKey(key))
+        if (restart || !PlayerPrefs.HasKey(key))
             PlayerPrefs.SetString(key, DateTime.Now.Ticks.ToString());
         return new DateTime(long.Parse(PlayerPrefs.GetString(key)));
     }

@@ -28,9 +28,9 @@ public class MultiplayerTimer : MonoBehaviour
         {
             timerText.gameObject.SetActive(value: true);
             TimeSpan timeSpan = end.AddHours(resetTime) - DateTime.Now;
-            // Pads each part to two digits, e.g. 7 becomes "07". Only the Hours component is used,
-            // so a remaining span of over a day drops its days.
-            string text = ((timeSpan.Hours <= 9) ? ("0" + timeSpan.Hours) : timeSpan.Hours.ToString());
+            // Pads each part to two digits, e.g. 7 becomes "07". The hours are whole hours, so 47
+            // hours left on a 48-hour tier read 47.
+            string text = ((int)timeSpan.TotalHours).ToString("00");
             string text2 = ((timeSpan.Minutes <= 9) ? ("0" + timeSpan.Minutes) : timeSpan.Minutes.ToString());
             string text3 = ((timeSpan.Seconds <= 9) ? ("0" + timeSpan.Seconds) : timeSpan.Seconds.ToString());
             timerText.localizationParams = new string[3] { text, text2, text3 };
@@ -39,12 +39,12 @@ public class MultiplayerTimer : MonoBehaviour
         else
         {
             timerText.gameObject.SetActive(value: false);
-            // After expiry this fires every frame while the object stays enabled, so subscribers
-            // must tolerate repeated calls.
             if (endTime != null)
             {
                 endTime();
             }
+            // The tier's period starts again from now, and the timer counts the new one.
+            end = MultiplayerController.GetTime(tier, true);
         }
     }
 }

@@ -62,6 +62,12 @@ public class ObjectivesController : MonoBehaviour
             End(false);
     }
 
+    /// <summary>Near misses over the objective's count: 1 when the near-miss goal is reached.</summary>
+    public float NearMissShare()
+    {
+        return nearMissCount / (float)InGameTSVManager.instance.GetNearMissCount(_Objective, StageController.s_currentStageID);
+    }
+
     private void End(bool won)
     {
         finish = true;

@@ -12,6 +12,7 @@ public class ResultWindow : MonoBehaviour
 
     public TextMesh stageRewardText;
     public TextMesh totalMoneyText;
+    public GameObject multiplayerSummary;
 
     private int _TotalMoney;
 
@@ -26,6 +27,9 @@ public class ResultWindow : MonoBehaviour
         PlayerPrefs.SetInt("nearMisses", Mathf.Max(PlayerPrefs.GetInt("nearMisses", 0), nearMisses));
         string scoreKey = ScoreKey();
         PlayerPrefs.SetInt(scoreKey, Mathf.Max(PlayerPrefs.GetInt(scoreKey, 0), game.score));
+        // The multiplayer board shows only after a race with an opponent.
+        if (multiplayerSummary != null)
+            multiplayerSummary.SetActive(Multiplayer.online != null);
 
         if (Logger.Instance != null)
             Logger.Instance.Log(string.Format("distance {0:0} m, crashes {1}, near misses {2}, score {3}, won {4}\n", game.distanceTravelled, game.crashes, nearMisses, game.score, game.StageWon));

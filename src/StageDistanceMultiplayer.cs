@@ -66,6 +66,11 @@ public class StageDistanceMultiplayer : StageDistance
 					if (float.IsNaN(distance.transform.position.z))
 						return;
 
+		// The player's mark shows the share of the stage's near-miss goal done, as the ghost's
+		// shows its share of the recorded run.
+		if (Multiplayer.online != null)
+			local.SetProgress (ModeManager.Instance.objectivesController.NearMissShare ());
+
 		ScaleProgressbar ();
 
 		// Keeps the distance label halfway between the two bikes on the x axis.

@@ -99,6 +99,7 @@ public class MultiplayerTests
         foreach (string state in new[] { "Offline", "NoLogin", "Lock", "Hidden" })
         {
             Begin(state != "NoLogin");
+            Multiplayer.online = User("Tom", 9, 0);
             if (state == "Offline")
                 Host.Internet = NetworkReachability.NotReachable;
             StageController.s_currentStageID = state == "Lock" ? 2 : 0;
@@ -106,11 +107,16 @@ public class MultiplayerTests
 
             MultiplayerStage panel = Make<MultiplayerStage>();
             Host.Step();
+            Race().GameStarted = true;
+            StageDistanceMultiplayer bar = Make<StageDistanceMultiplayer>();
+            new GameObject("stage").AddComponent<StageController>();
+            Host.Step();
 
             foreach (string shown in new[] { "Offline", "NoLogin", "Lock", "Refresh", "OnlinePlayer" })
                 Assert.Equal(shown == state, typeof(MultiplayerStage).GetField(shown).GetValue(panel) is GameObject g && g.activeSelf);
             Assert.Equal(state != "Hidden", panel.LocalPlayer.activeSelf);
             Assert.Null(Multiplayer.online);
+            Assert.False(Get<GameObject>(bar, "bar").activeSelf);
         }
     }
 
@@ -135,16 +141,18 @@ public class MultiplayerTests
         Begin();
         GameController race = Race();
         Multiplayer.local = new MultiplayerUser("me");
-        Multiplayer.online = User("Tom", 10.9f, 6, 1);
+        Multiplayer.online = User("Tom", 10.9f, 5, 1);
         StageDistanceMultiplayerLine line = Make<StageDistanceMultiplayerLine>(l => l.maxDistance = 100);
         StageDistanceMultiplayer bar = Make<StageDistanceMultiplayer>(b =>
         {
-            b.barLength = 452.5999f;
+            b.barLength = b.local.barLength = 452.5999f;
+            b.local.avatar = Get<Transform>(b, "moto1").gameObject.AddComponent<SpriteRenderer>();
             Transform moto2 = Get<Transform>(b, "moto2");
             moto2.parent = b.avatar.transform;
             moto2.gameObject.AddComponent<SpriteRenderer>();
         });
         new GameObject("stage").AddComponent<StageController>();
+        ObjectivesController goal = new GameObject("mode").AddComponent<ModeManager>().objectivesController;
         race.GameStarted = true;
         Transform player = race.playerObj.transform;
         Action<float> drive = s => { for (float t = 0; t < s; t += 0.02f) { player.position += new Vector3(0.5f, 0, 0); Host.Step(); } };
@@ -164,8 +172,9 @@ public class MultiplayerTests
         Assert.True(line.death.activeSelf && Get<GameObject>(bar, "DeathLine").activeSelf && Multiplayer.online.stop);
         Assert.NotEqual(Multiplayer.PinSettings.leftEdge, line.pin.transform.localPosition.z);
 
-        Get<Transform>(bar, "moto1").position = new Vector3(452.5999f, 0, 0);
+        goal.nearMissCount = 4;
         Host.Run(1f);
+        Assert.Equal(0.8f * 452.5999f, Get<Transform>(bar, "moto1").position.x, 1);
         Assert.Equal(Color.green, Get<SpriteRenderer>(bar, "ProgressColor").color);
         Assert.Equal(player.position.x - Multiplayer.Distance, line.transform.position.x, 1);
         Assert.Equal(Multiplayer.Distance.ToString("0") + "m", line.distance.text);
@@ -176,6 +185,7 @@ public class MultiplayerTests
     {
         Begin();
         GameController race = Race();
+        Assert.False(Make<ResultWindow>().multiplayerSummary.activeSelf);
         new GameObject("cars").AddComponent<CarsData>();
         Sprite lose = Sprite.Create(null, new Rect(), new Vector2(0, 0), 1);
         MultiplayerStageSummary board = null;
@@ -204,19 +214,22 @@ public class MultiplayerTests
     public void TimerCountsDownToTheTierRewardReset()
     {
         Begin();
+        StageController.s_currentStageID = 2;
         bool ended = false;
         MultiplayerTimer.endTime = () => ended = true;
         MultiplayerTimer timer = Make<MultiplayerTimer>(t => t.timerText.gameObject.AddComponent<Text>());
         timer.timerText.localizationId = "multiplayer_timer";
         Host.Step();
         Assert.True(timer.timerText.gameObject.activeSelf);
-        Assert.StartsWith("Rewards reset in 23:59:", timer.timerText.text);
+        Assert.StartsWith("Rewards reset in 47:59:", timer.timerText.text);
         Assert.False(ended);
 
-        timer.end = DateTime.Now.AddHours(-24).AddSeconds(-1);
+        timer.end = DateTime.Now.AddHours(-48).AddSeconds(-1);
         Host.Step();
         Assert.False(timer.timerText.gameObject.activeSelf);
         Assert.True(ended);
+        Host.Step();
+        Assert.True(timer.timerText.gameObject.activeSelf);
         MultiplayerTimer.endTime = null;
     }
 
