@@ -31,7 +31,13 @@ public static class Global
     public static int dailyReward;
     public static int RacesPlayed;
     public static int SessionsCount;
-    public static string FavouriteCarName;
+
+    /// <summary>The car of the last finished race, kept in PlayerPrefs.</summary>
+    public static string FavouriteCarName
+    {
+        get { return UnityEngine.PlayerPrefs.GetString("favouriteCar", ""); }
+        set { UnityEngine.PlayerPrefs.SetString("favouriteCar", value); }
+    }
 
     /// <summary>km/h to units (metres) per second.</summary>
     public static float GetUnitySpeed(float speed)

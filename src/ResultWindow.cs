@@ -1,4 +1,5 @@
 using System;
+using MIVEFEN.Ads;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -13,6 +14,11 @@ public class ResultWindow : MonoBehaviour
     public TextMesh stageRewardText;
     public TextMesh totalMoneyText;
     public GameObject multiplayerSummary;
+    public MissionSummary missionSummary;
+    public MissionUI[] missionRows;
+    public Sprite[] missionIcons;
+    public StageSummary stageSummary;
+    public GameObject doubleCashButton;
 
     private int _TotalMoney;
 
@@ -30,9 +36,39 @@ public class ResultWindow : MonoBehaviour
         // The multiplayer board shows only after a race with an opponent.
         if (multiplayerSummary != null)
             multiplayerSummary.SetActive(Multiplayer.online != null);
+        Global.FavouriteCarName = game.playerObj.carName;
+        if (Global.isVipMode)
+            missionSummary.InitVipMode();
+        else if (Global.isStoryMode)
+            ShowMissions();
+        AdManager.RewardedVideoReceivedRewardEvent += DoubleAfterWatched;
+        AdManager.RewardedVideoDismissedEvent += UnlockMenu;
 
         if (Logger.Instance != null)
             Logger.Instance.Log(string.Format("distance {0:0} m, crashes {1}, near misses {2}, score {3}, won {4}\n", game.distanceTravelled, game.crashes, nearMisses, game.score, game.StageWon));
+    }
+
+    void OnDisable()
+    {
+        AdManager.RewardedVideoReceivedRewardEvent -= DoubleAfterWatched;
+        AdManager.RewardedVideoDismissedEvent -= UnlockMenu;
+    }
+
+    /// <summary>
+    /// The stage's objective, and each available side mission in a row with its goal and progress
+    /// (icons by MissionType), ticked when done.
+    /// </summary>
+    private void ShowMissions()
+    {
+        missionSummary.InitObjective();
+        StageController stage = StageController.Current;
+        for (int i = 0; i < stage.AvailableMissions.Count; i++)
+        {
+            StageMission mission = stage.AvailableMissions[i];
+            MissionType type = mission == stage.Overtake ? MissionType.OVERTAKE : mission == stage.OneWheel ? MissionType.ONE_WHEEL : MissionType.WRONG_WAY;
+            missionRows[i].gameObject.SetActive(true);
+            missionRows[i].Set(mission.Goal, (int)mission.Progress, missionIcons[(int)type], type);
+        }
     }
 
     /// <summary>Story stages are timed; other races score one-way or two-way by their oncoming lanes.</summary>
@@ -47,6 +83,26 @@ public class ResultWindow : MonoBehaviour
     {
         _TotalMoney += amount;
         totalMoneyText.text = _TotalMoney.ToString();
+    }
+
+    /// <summary>The double-cash button: shows a rewarded video only when one is cached and the device is online.</summary>
+    public void DoubleCash()
+    {
+        if (AdManager.blockUI || !Connectivity.IsInternetConnected() || !AdManager.Instance.IsRewardedVideoCached())
+            return;
+        AdManager.blockUI = true;
+        AdManager.Instance.TryShowRewardedVideo();
+    }
+
+    void DoubleAfterWatched()
+    {
+        stageSummary.DoubleMoney();
+        doubleCashButton.SetActive(false);
+    }
+
+    void UnlockMenu()
+    {
+        AdManager.blockUI = false;
     }
 
     public void Garage()

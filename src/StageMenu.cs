@@ -10,6 +10,7 @@ public class StageMenu : MonoBehaviour
     public static event Action selectStage;
 
     public string raceScene;
+    public MissionLoader missionLoader;
 
     public void SelectStage(int stageId)
     {
@@ -27,6 +28,10 @@ public class StageMenu : MonoBehaviour
     public void PlayStage()
     {
         Global.isStoryMode = true;
+        if (Global.isVipMode)
+            missionLoader.InitVipMode();
+        else
+            missionLoader.InitObjective();
         SceneManager.LoadScene(raceScene);
     }
 }

@@ -118,9 +118,9 @@ public class StageSummary : MonoBehaviour
         _Stars.ShowStars(StageController.s_currentStageID, stars);
         _Stars2.SetStars(StageController.s_currentStageID, stars);
         _Stars2.ShowStars(StageController.s_currentStageID, stars);
+        GrantRewards();
         if(doubleVideoText!=null)
             doubleVideoText.text = Translations.Get("button_getDoubleCash_new") + " " + (totalMoneyCount * 2).ToString("N0") + "<quad material=1 size=65/>";
-        GrantRewards();
 
         // gather exp
         if (Global.isStoryMode)

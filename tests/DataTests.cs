@@ -60,9 +60,15 @@ public class DataTests
         gi = Add<GameInterface>(false);
         gi.brokenGlass = Go();
         gi.counterText = Add<TextMesh>();
-        gi.resultWindow = Add<ResultWindow>(false);
-        gi.resultWindow.totalMoneyText = Add<TextMesh>();
-        gi.resultWindow.stageRewardText = Add<TextMesh>();
+        ResultWindow r = gi.resultWindow = Add<ResultWindow>(false);
+        r.totalMoneyText = Add<TextMesh>();
+        r.stageRewardText = Add<TextMesh>();
+        r.missionSummary = Add<MissionSummary>(false);
+        r.missionSummary.icon = Add<SpriteRenderer>();
+        r.missionSummary.title = Label();
+        r.missionSummary.description = Label();
+        r.missionRows = new[] { Row(), Row() };
+        r.missionIcons = new Sprite[3];
         rw = gi.reviveWindow = Add<ReviveWindow>(false);
         foreach (string f in new[] { "_CounterText", "_HardPrice", "_VideoRevive", "_HardRevive", "_Skip" })
         {
@@ -73,6 +79,15 @@ public class DataTests
         rw.gameObject.SetActive(false);
         rw.Init();
         gi.gameObject.SetActive(true);
+    }
+
+    static MissionUI Row()
+    {
+        MissionUI m = Add<MissionUI>();
+        foreach (string f in new[] { "_Name", "_Progress", "_Sprite" })
+            Set(m, f, Go().AddComponent(typeof(MissionUI).GetField(f, Private).FieldType));
+        Set(m, "_Tick", Go());
+        return m;
     }
 
     StageSummary Summary(StarsController stars)
@@ -102,6 +117,13 @@ public class DataTests
         StarsController stars = Add<StarsController>();
         StageSummary s = Summary(stars);
         s.gameObject.SetActive(true);
+        ResultWindow r = gi.resultWindow;
+        gi.OpenResultWindow();
+        MissionUI row = r.missionRows[0];
+        Assert.Equal("10 Overtake 15/15", r.missionSummary.description.text + " " + Get<TextMesh>(row, "_Name").text + " " + Get<TextMesh>(row, "_Progress").text);
+        Assert.True(Get<GameObject>(row, "_Tick").activeSelf);
+        Assert.False(Get<GameObject>(r.missionRows[1], "_Tick").activeSelf);
+        Assert.Equal("Double cash 3,500<quad material=1 size=65/>", Get<TextMesh>(s, "doubleVideoText").text);
 
         // 3 stars x 150, overtake mission 250, doubled, VIP level 1 x 1.25.
         Assert.Equal("+ 450", gi.resultWindow.stageRewardText.text);
@@ -111,7 +133,13 @@ public class DataTests
         Assert.Equal(1, PlayerPrefs.GetInt("storyProgress", 0));
         Assert.Equal(12 * 4, PlayerPrefs.GetInt("playerExp", 0));
 
-        s.DoubleMoney();
+        r.stageSummary = s;
+        r.doubleCashButton = Go();
+        r.DoubleCash();
+        Assert.Equal(1750m, Money());
+        Host.RewardedVideoCached = true;
+        r.DoubleCash();
+        Assert.False(r.doubleCashButton.activeSelf);
         Assert.Equal(3500m, Money());
         Assert.Equal("3500", s.totalMoney.text);
         Assert.Equal("3500", gi.resultWindow.totalMoneyText.text);
@@ -250,11 +278,7 @@ public class DataTests
         l.title = Canvas();
         l.description = Canvas();
         l.nearMissy = l.time = Sp();
-        MissionSummary s = Add<MissionSummary>(false);
-        s.icon = Add<SpriteRenderer>();
-        s.title = Label();
-        s.description = Label();
-        s.nearMissy = s.time = Sp();
+        MissionSummary s = gi.resultWindow.missionSummary;
         l.InitObjective();
         s.InitObjective();
         Assert.Equal("10", l.description.text);
@@ -273,19 +297,10 @@ public class DataTests
     public void MissionRowShowsProgress()
     {
         Host.Reset();
-        MissionUI m = Add<MissionUI>();
-        TextMesh name = Add<TextMesh>(), progress = Add<TextMesh>();
-        GameObject tick = Go();
-        Set(m, "_Name", name);
-        Set(m, "_Progress", progress);
-        Set(m, "_Tick", tick);
-        Set(m, "_Sprite", Add<SpriteRenderer>());
+        MissionUI m = Row();
         m.Set("Overtakes", 5, 3, null);
-        Assert.Equal("3/5", progress.text);
-        Assert.False(tick.activeSelf);
-        m.Set(5f, 6f, Sp(), MissionType.OVERTAKE);
-        Assert.Equal("Overtake", name.text);
-        Assert.True(tick.activeSelf);
+        Assert.Equal("3/5", Get<TextMesh>(m, "_Progress").text);
+        Assert.False(Get<GameObject>(m, "_Tick").activeSelf);
     }
 
     [Fact]

@@ -212,6 +212,9 @@ public class MenuTests
         var menu = Menu();
         var stages = Make<StageMenu>();
         stages.raceScene = "Race";
+        stages.missionLoader = Inactive<MissionLoader>();
+        Global.isVipMode = true;
+        VipModeWindows.playerAmountLvl = 1;
         var popup = Make<GearLockPopup>();
         popup.stageMenu = stages;
         popup.BackToMenu();
@@ -337,7 +340,12 @@ public class MenuTests
         PlayerPrefs.SetInt("scoreOneWay", 1200);
         PlayerPrefs.SetFloat("distanceTravelled", 12.345f);
         PlayerPrefs.SetFloat("maxSpeed", 201.06f);
-        Global.FavouriteCarName = "Bolt";
+        var game = GameController.instance = Inactive<GameController>();
+        game.tracks = new Track[0];
+        game.playerObj = Inactive<PlayerCarControl>();
+        game.playerObj.carName = "Bolt";
+        Global.isStoryMode = Global.isVipMode = false;
+        Inactive<ResultWindow>().gameObject.SetActive(true);
         var profile = Make<PlayerProfile>();
         string[] fields = { "_Nickname", "_OneWayScore", "_TwoWayScore", "_TimeScore", "_TotalDistance", "_HighestSpeed", "_HighestNearMiss", "_FavouriteCar", "_TotalCrashes" };
         foreach (string f in fields)
