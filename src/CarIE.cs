@@ -9,6 +9,8 @@ public interface CarIE
 
     GameObject GetGameObject();
 
+    string GetName();
+
     bool GetBackward();
 
     float GetCurrentSpeed();

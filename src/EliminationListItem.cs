@@ -16,7 +16,7 @@ public class EliminationListItem : MonoBehaviour
     public void UpdateItem(CarIE car)
     {
         posText.text = pos.ToString();
-        nameText.text = car.GetGameObject().name;
+        nameText.text = car.GetName();
     }
 
     public void Elimination()

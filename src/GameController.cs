@@ -41,6 +41,10 @@ public class GameController : MonoBehaviour
     {
         gameReady = true;
         GameStarted = true;
+        // The stage's time scaled by the selected car's extra-time modifier (one-based level), or
+        // the VIP stage's time.
+        gameTime = Global.isVipMode ? VipModeController.stageTime : InGameTSVManager.instance.StageInitTime(StageController.s_currentStageID)
+            * InGameTSVManager.instance.GetExtraTimeMod(GarageController.selectedCarIndex, GarageController.CurrentCarInfo.extraTime - 1);
         if (CurveWorldManager.Instance)
         {
             CurveWorldManager.Instance.SetPivotPoint(carCamera.transform);

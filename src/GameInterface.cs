@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The race HUD: the combo counter, floating score and cash, the 3-2-1 countdown, the crash flash,
-/// the broken glass of a lost last life, and the pause, revive and result windows.
+/// The race HUD: the time left, the combo counter, floating score and cash, the 3-2-1 countdown,
+/// the crash flash, the broken glass of a lost last life, and the pause, revive and result windows.
 /// </summary>
 public class GameInterface : MonoBehaviour
 {
@@ -21,6 +21,7 @@ public class GameInterface : MonoBehaviour
     public ResultWindow resultWindow;
     public TextMesh comboText;
     public TextMesh counterText;
+    public TextMesh timeText;
     public GameObject floatingText;
 
     void Awake()
@@ -31,6 +32,11 @@ public class GameInterface : MonoBehaviour
     void Start()
     {
         reviveWindow.Init();
+    }
+
+    void Update()
+    {
+        timeText.text = Mathf.CeilToInt(GameController.instance.gameTime).ToString();
     }
 
     public void SetComboCount(int count)

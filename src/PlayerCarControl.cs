@@ -176,9 +176,9 @@ public class PlayerCarControl : PlayerCarControlEngine {
         RaycastHit hit;
         Vector3 pos = carCollider.bounds.center;
         Ray ray = new Ray(pos, Vector3.right);
-        // Looks 26.6 units ahead along x, on the player's layer only, and asks a traffic car found
-        // there to change lanes.
-        if (Physics.Raycast(ray, out hit, 26.6f, 1 << gameObject.layer))
+        // Looks 26.6 units ahead along x, on every layer but the player's, and asks a traffic car
+        // found there to change lanes.
+        if (Physics.Raycast(ray, out hit, 26.6f, ~(1 << gameObject.layer)))
         {
             if (hit.collider.gameObject.GetComponent<TrafficCar>())
             {
@@ -820,16 +820,6 @@ public class PlayerCarControl : PlayerCarControlEngine {
             Horn();
         }
 
-        // Counts the combo window down a second time each frame, since CheckCloseOverTake also
-        // subtracts deltaTime, so ResetT of 5 seconds lapses after about 2.5 seconds of play.
-        overTakingTime -= Time.deltaTime;
-        if (overTakingTime < 0f)
-        {
-            if (overTakedCurrent > maxCombo)
-                maxCombo = overTakedCurrent;
-            overTakedCurrent = 0;
-            GameInterface.instance.SetComboCount(overTakedCurrent);
-        }
         CheckCloseOverTake();
 
         SpeedCalculation();

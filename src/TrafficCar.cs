@@ -73,6 +73,11 @@ public class TrafficCar : CarController, CarIE
         return gameObject;
     }
 
+    public string GetName()
+    {
+        return name;
+    }
+
     public bool GetBackward()
     {
         return backward;

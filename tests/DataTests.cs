@@ -53,13 +53,13 @@ public class DataTests
         Add<StageController>();
         gc = Add<GameController>();
         gc.tracks = new Track[0];
-        gc.gameTime = 60;
         gc.playerObj = Add<PlayerCarControl>(false);
         gc.playerObj.carCollider = gc.playerObj.gameObject.AddComponent<BoxCollider>();
         gc.carCamera = Add<CarCamera>();
         gi = Add<GameInterface>(false);
         gi.brokenGlass = Go();
         gi.counterText = Add<TextMesh>();
+        gi.timeText = Add<TextMesh>();
         ResultWindow r = gi.resultWindow = Add<ResultWindow>(false);
         r.totalMoneyText = Add<TextMesh>();
         r.stageRewardText = Add<TextMesh>();
@@ -177,8 +177,8 @@ public class DataTests
     {
         Race(1);
         ObjectivesController o = ModeManager.Instance.objectivesController;
-        gc.gameTime = 0.01f;
         Host.Step();
+        gc.gameTime = 0;
         Host.Step();
         Assert.Equal(1, ReviveWindow.countReviveTimeOut);
         Assert.False(gc.StageWon);
@@ -261,7 +261,7 @@ public class DataTests
         Race(1);
         NearMissObjectives n = Add<NearMissObjectives>(false);
         n.title = Label();
-        n.title.localizationId = "near_misses";
+        n.title.localizationId = "gameplay_nearMisses";
         n.gameObject.SetActive(true);
         Assert.Equal(new[] { "0", "10" }, n.title.localizationParams);
         ModeManager.Instance.objectivesController.nearMissCount = 12;

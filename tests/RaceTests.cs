@@ -52,6 +52,7 @@ public class RaceTests
         FirebaseRemoteConfig.boundary = false;
         TutorialController.tutorialOn = BayController.s_InBay = false;
         StageController.s_currentStageID = 1;
+        GarageController.selectedCarIndex = 0;
         foreach (Type t in new[] { typeof(EngineSoundController), typeof(SoundManager), typeof(GyroControl), typeof(ModeManager), typeof(StageController), typeof(ShopManager) })
             Go(t.Name).AddComponent(t);
         Add<CurvedWorld_Controller>("World").gameObject.AddComponent<CurveWorldManager>();
@@ -64,7 +65,6 @@ public class RaceTests
             gc.tracks[i].leftLine.transform.position = new Vector3(0, 0, 6 - 3 * i);
             gc.tracks[i].rightLine.transform.position = new Vector3(0, 0, 3 - 3 * i);
         }
-        gc.gameTime = 100;
 
         gi = Go("HUD", null, false).AddComponent<GameInterface>();
         Transform h = gi.transform;
@@ -81,6 +81,7 @@ public class RaceTests
         gi.pauseWindow = Go("Pause", h, false);
         gi.comboText = Add<TextMesh>("Combo", h);
         gi.counterText = Add<TextMesh>("Counter", h);
+        gi.timeText = Add<TextMesh>("Time", h);
         gi.floatingText = Go("Float", h, false);
         FloatingText ft = gi.floatingText.AddComponent<FloatingText>();
         ft.textMesh = gi.floatingText.AddComponent<TextMesh>();
@@ -185,9 +186,32 @@ public class RaceTests
     }
 
     [Fact]
+    public void ChosenCar_GivesItsAccelerationAndLives()
+    {
+        Build();
+        GarageController.selectedCarIndex = 2;
+        Host.Run(1f);
+        Assert.Equal(76f, car.currentSpeed, 1);
+        Assert.Equal(4, PlayerCarControl.LifeAmount);
+    }
+
+    [Fact]
+    public void StageTime_IsTheStagesTimeByTheChosenCarsModifierShownInWholeSeconds()
+    {
+        Build();
+        StageController.s_currentStageID = 4;
+        PlayerCarControl.carID = 2;
+        CarsData.carsInfo[2].extraTime = 2;
+        Host.Run(1f);
+        Assert.Equal(102.5f, gc.gameTime, 1);
+        Assert.Equal("103", gi.timeText.text);
+    }
+
+    [Fact]
     public void RaceLoop_CountsTimeAndDistanceThenTimeOutOpensReviveWhoseCountdownEndsInSkip()
     {
         Build(Steady(72));
+        Host.Step(0);
         gc.gameTime = 2;
         car.transform.position = new Vector3(0, 0, 1.5f);
         Host.Run(1f);
@@ -215,6 +239,7 @@ public class RaceTests
     public void Revive_ByHardCurrencyAddsTimeAndRestartsAfterTheCountdown_ByVideoWhenOneIsReady()
     {
         Build(Steady(72));
+        Host.Step();
         gc.gameTime = 0.5f;
         ShopManager.instance.CreditBalance(100, ShopManager.CurrencyType.hard);
         Host.Run(2f);
@@ -310,8 +335,9 @@ public class RaceTests
         Traffic(80, 1.5f, 50, true);
         Host.Run(2f);
         Assert.Equal(2, car.overTakedCurrent);
+        Host.Run(4f);
         Assert.Equal("x2", gi.comboText.text);
-        Host.Run(3f);
+        Host.Run(1f);
         Assert.Equal(0, car.overTakedCurrent);
         Assert.Equal("", gi.comboText.text);
         Assert.Equal(2f, car.maxCombo);
@@ -392,7 +418,6 @@ public class RaceTests
     {
         Build(Steady(60));
         TrafficCar ahead = Traffic(15, -1.5f);
-        ahead.gameObject.layer = car.gameObject.layer;
         TrafficCar beside = Traffic(15, -4.5f);
         car.ShowPoliceSignals();
         Host.Run(0.5f);

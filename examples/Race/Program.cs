@@ -54,7 +54,6 @@ static class Program
             gc.tracks[i].leftLine.transform.position = new Vector3(0, 0, 6 - 3 * i);
             gc.tracks[i].rightLine.transform.position = new Vector3(0, 0, 3 - 3 * i);
         }
-        gc.gameTime = InGameTSVManager.instance.StageInitTime(1);
 
         GameInterface gi = Go("HUD", null, false).AddComponent<GameInterface>();
         Transform h = gi.transform;
@@ -69,6 +68,7 @@ static class Program
         gi.whiteScreen.gameObject.AddComponent<MeshRenderer>();
         gi.brokenGlass = Go("Glass", h, false);
         gi.comboText = Add<TextMesh>("Combo", h);
+        gi.timeText = Add<TextMesh>("Time", h);
         gi.floatingText = Go("Float", h, false);
         gi.floatingText.AddComponent<FloatingText>().textMesh = gi.floatingText.AddComponent<TextMesh>();
         gi.resultWindow = Go("Result", h, false).AddComponent<ResultWindow>();
