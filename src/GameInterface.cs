@@ -36,7 +36,7 @@ public class GameInterface : MonoBehaviour
 
     void Update()
     {
-        timeText.text = Mathf.CeilToInt(GameController.instance.gameTime).ToString();
+        timeText.text = Mathf.Max(0, Mathf.CeilToInt(GameController.instance.gameTime)).ToString();
     }
 
     public void SetComboCount(int count)
