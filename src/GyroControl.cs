@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Tilt steering: currentInput is the device's tilt, -1 (left) to 1 (right), set by the device.
+/// Tilt steering: currentInput is the device's sideways tilt, -1 (left) to 1 (right), read each frame;
+/// a tilt inside PlayerCarControl.deadZone gives 0.
 /// </summary>
 public class GyroControl : MonoBehaviour
 {
@@ -12,5 +13,11 @@ public class GyroControl : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    void Update()
+    {
+        float tilt = Mathf.Clamp(Input.acceleration.x, -1f, 1f);
+        currentInput = Mathf.Abs(tilt) < PlayerCarControl.deadZone ? 0f : tilt;
     }
 }

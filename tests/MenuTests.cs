@@ -124,15 +124,31 @@ public class MenuTests
         Assert.Equal(GPGSIds.multiplayer, board.leaderboardId);
     }
 
+    // A tap at the middle of the 1920 x 1080 screen, seen by a camera at the origin.
+    static void Tap()
+    {
+        Host.Touch(new Vector2(960, 540), TouchPhase.Began);
+        Host.Step();
+        Host.Touch(new Vector2(960, 540), TouchPhase.Ended);
+        Host.Step();
+    }
+
     [Fact]
-    public void ModeButtonOpensFreeRideOrSceneSelect()
+    public void ModeButtonTappedOpensFreeRideOrSceneSelectUnlessDisabledOrShielded()
     {
         Host.Reset();
         var menu = Menu();
+        Make<Camera>().gameObject.AddComponent<TouchInput>();
         var button = Make<ModeButton>();
+        var box = button.gameObject.AddComponent<BoxCollider>();
+        button.transform.position = new Vector3(0, 0, 10);
         button.menuController = menu;
         button.playModeType = Global.PlayModeType.free_mode;
-        button.OnTouchUp();
+        box.enabled = false;
+        Tap();
+        Assert.False(menu.freeRide.activeSelf);
+        box.enabled = true;
+        Tap();
         Assert.Equal(Global.PlayModeType.free_mode, Global.playModeType);
         Assert.True(menu.freeRide.activeSelf && !menu.modeSelect.activeSelf);
 
@@ -141,7 +157,12 @@ public class MenuTests
         Assert.True(menu.modeSelect.activeSelf && !menu.freeRide.activeSelf);
 
         button.playModeType = Global.PlayModeType.daily_race;
-        button.OnTouchUp();
+        var shield = Make<BoxCollider>();
+        shield.transform.position = new Vector3(0, 0, 5);
+        Tap();
+        Assert.False(menu.sceneSelect.activeSelf);
+        shield.gameObject.SetActive(false);
+        Tap();
         Assert.True(menu.sceneSelect.activeSelf);
     }
 

@@ -56,6 +56,7 @@ public class RaceTests
         foreach (Type t in new[] { typeof(EngineSoundController), typeof(SoundManager), typeof(GyroControl), typeof(ModeManager), typeof(StageController), typeof(ShopManager) })
             Go(t.Name).AddComponent(t);
         Add<CurvedWorld_Controller>("World").gameObject.AddComponent<CurveWorldManager>();
+        Add<Camera>("UI").gameObject.AddComponent<TouchInput>();
 
         gc = Add<GameController>("Game");
         gc.tracks = new Track[4];
@@ -265,13 +266,16 @@ public class RaceTests
     }
 
     [Fact]
-    public void Steering_TiltClampsToTheRoadOrCrashesIntoTheBarrierByTheRemoteFlag()
+    public void Steering_TiltInsideTheDeadZoneSteersNothingPastItClampsToTheRoadOrCrashesByTheRemoteFlag()
     {
         foreach (bool boundary in new[] { false, true })
         {
             Build(Steady(100));
             FirebaseRemoteConfig.boundary = boundary;
-            GyroControl.Instance.currentInput = -1f;
+            Host.Acceleration = new Vector3(0.04f, 0, 0);
+            Host.Run(0.5f);
+            Assert.Equal(-1.5f, car.transform.position.z);
+            Host.Acceleration = Vector3.left;
             Host.Run(0.5f);
             Assert.True(car.carBody.transform.localEulerAngles.z > 0f);
             Host.Run(2.5f);
@@ -288,6 +292,38 @@ public class RaceTests
                 Assert.True(car.isMoving);
             }
         }
+    }
+
+    // A touch for a frame at the middle of the screen, where the UI camera sees (0, 0, 10).
+    static void Touch(TouchPhase phase)
+    {
+        Host.Touch(new Vector2(960, 540), phase);
+        Host.Step();
+    }
+
+    [Fact]
+    public void Buttons_HoldingBrakeSlowsTheCarReleasingLeftEasesTheSteeringBack()
+    {
+        Build();
+        car.tiltSteering = false;
+        DriveButton button = Add<DriveButton>("Brake");
+        button.gameObject.AddComponent<BoxCollider>();
+        button.transform.position = new Vector3(0, 0, 10);
+        button.brake = true;
+        Host.Run(1f);
+        float speed = car.currentSpeed;
+        Touch(TouchPhase.Began);
+        Host.Run(0.5f);
+        Assert.True(car.currentSpeed < speed && car.lightsBack.activeSelf);
+        Touch(TouchPhase.Ended);
+        button.turn = -1; // now the steer-left button
+        Touch(TouchPhase.Began);
+        Host.Run(0.5f);
+        Assert.Equal(-1f, car.turnValue);
+        Assert.True(car.transform.position.z > -1f && !car.isBrakesOn);
+        Touch(TouchPhase.Ended);
+        Host.Run(0.4f);
+        Assert.Equal(0f, car.turnValue);
     }
 
     [Fact]
@@ -356,7 +392,7 @@ public class RaceTests
             Build(Steady(c.speed));
             car.autoAcceleration = false;
             car.isThrottleOn = c.throttle;
-            GyroControl.Instance.currentInput = c.turn;
+            Host.Acceleration = new Vector3(c.turn, 0, 0);
             Host.Step();
             Hit(c.oncoming);
             Host.Step();

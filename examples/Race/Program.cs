@@ -109,7 +109,7 @@ static class Program
             for (int f = 0; f < 50; f++)
             {
                 // Tilt toward lane 2's middle.
-                GyroControl.Instance.currentInput = Mathf.Clamp((car.transform.position.z + 1.5f) * 1.5f, -1f, 1f);
+                Host.Acceleration = new Vector3((car.transform.position.z + 1.5f) * 1.5f, 0, 0);
                 Host.Step(0.02f);
                 float x = car.transform.position.x;
                 for (int i = 0; i < 8; i++)

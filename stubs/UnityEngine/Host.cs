@@ -1,4 +1,4 @@
-// The host's entry into the engine stand-in (not a Unity type): runs frames, presses keys, loads scenes, holds device settings.
+// The host's entry into the engine stand-in (not a Unity type): runs frames, presses keys, touches the screen, loads scenes, holds device settings.
 using System;
 using UnityEngine.SceneManagement;
 
@@ -21,6 +21,7 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.DeleteAll();
             Input.Reset();
+            Acceleration = Vector3.zero;
             Resources.Reset();
             SceneManager.Reset();
             SignedIn = false;
@@ -48,6 +49,13 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.Press(key.ToString());
         public static void PressKey(string name) => Input.Press(name);
+
+        /// <summary>The device's tilt that Input.acceleration reads (in g; x to the right of the screen, zero without a tilt).</summary>
+        public static Vector3 Acceleration;
+
+        /// <summary>A finger at a point of the 1920 x 1080 screen (pixels from the bottom left) in that phase, for the next frame.</summary>
+        public static void Touch(Vector2 screenPoint, TouchPhase phase, int fingerId = 0) =>
+            Input.AddTouch(new UnityEngine.Touch { fingerId = fingerId, position = screenPoint, phase = phase });
 
         /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause.</summary>
         public static void Pause(bool paused) => EngineLoop.Broadcast("OnApplicationPause", paused);
