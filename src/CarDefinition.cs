@@ -11,11 +11,16 @@ public class CarDefinition
     public CarDefinition(string name, int decalCount)
     {
         displayName = name;
-        carSprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100f);
+        carSprite = Blank();
         decals = new Decal[decalCount];
         for (int i = 0; i < decalCount; i++)
         {
-            decals[i] = new Decal();
+            decals[i] = new Decal { DecalTexture = new Texture2D(1, 1), DecalIcon = Blank() };
         }
+    }
+
+    static Sprite Blank()
+    {
+        return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100f);
     }
 }

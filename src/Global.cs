@@ -29,7 +29,11 @@ public static class Global
     public static bool isMultiplayerMode;
     public static bool showRater;
     public static int dailyReward;
-    public static int RacesPlayed;
+    public static int RacesPlayed
+    {
+        get { return UnityEngine.PlayerPrefs.GetInt("racesPlayed", 0); }
+        set { UnityEngine.PlayerPrefs.SetInt("racesPlayed", value); }
+    }
     public static int SessionsCount;
 
     /// <summary>The car of the last finished race, kept in PlayerPrefs.</summary>

@@ -54,7 +54,10 @@ public class MenuController : MonoBehaviour
     /// </summary>
     public void Back()
     {
-        backAction();
+        if (backAction != null)
+        {
+            backAction();
+        }
     }
 
     /// <summary>
@@ -122,12 +125,24 @@ public class MenuController : MonoBehaviour
 
     public void OpenFreeRide()
     {
+        Global.isStoryMode = false;
         Open(freeRide, modeSelect);
     }
 
     public void OpenSceneSelect()
     {
+        Global.isStoryMode = false;
         Open(sceneSelect, modeSelect);
+    }
+
+    /// <summary>
+    /// Story mode: a story race is no daily race.
+    /// </summary>
+    public void OpenStageSelect()
+    {
+        Global.isStoryMode = true;
+        Global.playModeType = Global.PlayModeType.free_mode;
+        Open(stageSelect, modeSelect);
     }
 
     /// <summary>

@@ -7,6 +7,18 @@ public class PlayerLevelRewardGrafMap : MonoBehaviour {
 	private static PlayerLevelRewardGrafMap instance;
 
 	/// <summary>
+	/// No art here: the loaded map holds a blank placeholder graphic per reward.
+	/// </summary>
+	void Awake () {
+		if (rewardGraf == null) {
+			rewardGraf = new[] { new GameObject ("soft"), new GameObject ("hard") };
+			foreach (GameObject graf in rewardGraf) {
+				graf.transform.SetParent (transform);
+			}
+		}
+	}
+
+	/// <summary>
 	/// Loads and instantiates the prefab only on first call; later calls return the same instance.
 	/// </summary>
 	public static PlayerLevelRewardGrafMap CreatePlayerLevelRewardGrafMap(){

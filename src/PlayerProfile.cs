@@ -23,6 +23,10 @@ public class PlayerProfile : MonoBehaviour
         {
             Init();
         }
+        else
+        {
+            GetPlayerData();
+        }
 
         backAction = MenuController.instance.backAction;
         MenuController.instance.backAction = HideProfile;
@@ -31,7 +35,7 @@ public class PlayerProfile : MonoBehaviour
     }
 
     /// <summary>
-    /// Init runs only once; later opens only refresh the text fields.
+    /// Init runs only once; later opens refresh the text fields and read an avatar not yet read.
     /// </summary>
     void Init()
     {

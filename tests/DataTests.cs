@@ -360,7 +360,7 @@ public class DataTests
         gc.score = 900;
         gc.playerObj.overTaked = 7;
         gc.FinishGame();
-        Assert.Equal(1, Global.RacesPlayed);
+        Assert.Equal(1, PlayerPrefs.GetInt("racesPlayed"));
         Assert.Equal(2.5f, PlayerPrefs.GetFloat("distanceTravelled", 0));
         Assert.Equal(2, PlayerPrefs.GetInt("crashesTotal", 0));
         Assert.Equal(180f, PlayerPrefs.GetFloat("maxSpeed", 0));

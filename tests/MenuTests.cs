@@ -134,7 +134,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ModeButtonTappedOpensFreeRideOrSceneSelectUnlessDisabledOrShielded()
+    public void ModeButtonsTappedAndStoryEntry()
     {
         Host.Reset();
         var menu = Menu();
@@ -164,6 +164,24 @@ public class MenuTests
         shield.gameObject.SetActive(false);
         Tap();
         Assert.True(menu.sceneSelect.activeSelf);
+
+        new InGameTSVManager();
+        var panel = Inactive<MultiplayerStage>();
+        foreach (FieldInfo f in typeof(MultiplayerStage).GetFields())
+            if (f.FieldType == typeof(GameObject))
+                f.SetValue(panel, Obj(false));
+        panel.PositionLocalPlayer = Make<Text>();
+        menu.stageSelect = panel.gameObject;
+        menu.OpenStageSelect();
+        Assert.True(panel.LocalPlayer.activeSelf);
+        StageController.s_currentStageID = 1;
+        Make<ModeManager>();
+        Make<GameInterface>();
+        PlayerCarControl.LifeAmount = 9;
+        PlayerCarControl.GetValuesFromTSV();
+        Assert.Equal(GarageController.CurrentCarInfo.totalLives, PlayerCarControl.LifeAmount);
+        button.OnTouchUp();
+        Assert.False(Global.isStoryMode);
     }
 
     static SceneButton Scene(SceneSelectController select, int type, int price)
@@ -372,8 +390,6 @@ public class MenuTests
         foreach (string f in fields)
             Set(profile, f, Text());
         Set(profile, "_Avatar", Make<SpriteRenderer>());
-        Action before = () => { };
-        menu.backAction = before;
         profile.ShowProfile();
         Host.Step();
         var shown = Array.ConvertAll(fields, f => Get<TextMesh>(profile, f).text);
@@ -385,8 +401,9 @@ public class MenuTests
         Assert.NotNull(Get<SpriteRenderer>(profile, "_Avatar").sprite);
 
         menu.Back();
+        menu.Back();
         Assert.False(profile.gameObject.activeSelf);
-        Assert.Same(before, menu.backAction);
+        Assert.Null(menu.backAction);
     }
 
     [Fact]
@@ -438,9 +455,7 @@ public class MenuTests
         Host.Reset();
         var map = PlayerLevelRewardGrafMap.CreatePlayerLevelRewardGrafMap();
         Assert.Same(map, PlayerLevelRewardGrafMap.CreatePlayerLevelRewardGrafMap());
-        var star = new GameObject("Star");
-        map.rewardGraf = new[] { new GameObject("Cash"), star };
-        Assert.Same(star, map.GetGraf("STAR"));
+        Assert.Equal("soft", map.GetGraf("Soft").name);
         Assert.Null(map.GetGraf("gem"));
     }
 

@@ -10,6 +10,7 @@ namespace UnityEngine
         public static bool SignedIn;
         public static string UserName = "Player";
         public static bool RewardedVideoCached;
+        public static bool MusicActive;
         public static NetworkReachability Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string LastOpenedUrl;
 
@@ -27,6 +28,7 @@ namespace UnityEngine
             SignedIn = false;
             UserName = "Player";
             RewardedVideoCached = false;
+            MusicActive = false;
             Internet = NetworkReachability.ReachableViaLocalAreaNetwork;
             LastOpenedUrl = null;
             Social.Reset();
