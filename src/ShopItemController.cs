@@ -165,7 +165,13 @@ public class ShopItemController : MonoBehaviour
             if (parameters.CaseTimer())
             {
                 if (timer != null)
+                {
+                    // The case's time is up: its button shows it free again.
+                    ShopButton button = GetComponentInChildren<ShopButton>();
+                    if (button && timer.gameObject.activeSelf)
+                        button.Refresh();
                     timer.gameObject.SetActive(false);
+                }
             }
             else
             {

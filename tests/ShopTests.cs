@@ -217,6 +217,9 @@ public class ShopTests
 
         button(0).OnTouchUp();
         Assert.Equal(30m, Hard);
+        Expire("caseFree_1", 0.1);
+        Host.Step();
+        Assert.True(button(0).priceText.gameObject.activeSelf);
         shop.gameObject.SetActive(false);
     }
 
