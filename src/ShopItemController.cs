@@ -167,8 +167,8 @@ public class ShopItemController : MonoBehaviour
                 if (timer != null)
                 {
                     // The case's time is up: its button shows it free again.
-                    ShopButton button = GetComponentInChildren<ShopButton>();
-                    if (button && timer.gameObject.activeSelf)
+                    ShopButton button = timer.gameObject.activeSelf ? GetComponentInChildren<ShopButton>() : null;
+                    if (button)
                         button.Refresh();
                     timer.gameObject.SetActive(false);
                 }

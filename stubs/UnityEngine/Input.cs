@@ -13,9 +13,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
-        Canceled,
     }
 
     /// <summary>A finger on the screen: its id, position in screen pixels and phase.</summary>
