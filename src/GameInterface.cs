@@ -94,6 +94,13 @@ public class GameInterface : MonoBehaviour
         pauseWindow.SetActive(true);
     }
 
+    /// <summary>The pause window's button: time runs again and the window closes.</summary>
+    public void Resume()
+    {
+        Time.timeScale = 1f;
+        pauseWindow.SetActive(false);
+    }
+
     void OpenReviveWindow()
     {
         reviveWindow.Show();

@@ -22,6 +22,7 @@ public class ObjectivesController : MonoBehaviour
 
     private int _Objective;
     private bool _OutOfTime;
+    private bool _CrashEnded;
 
     void Awake()
     {
@@ -33,6 +34,13 @@ public class ObjectivesController : MonoBehaviour
     {
         if (!Global.isStoryMode || finish || !GameController.instance.GameStarted)
             return;
+
+        // A crash that ends the stage finishes it here, after the car has counted the crash.
+        if (_CrashEnded)
+        {
+            End(false);
+            return;
+        }
 
         if (type == (int)ObjType.NearMiss && nearMissCount >= InGameTSVManager.instance.GetNearMissCount(_Objective, StageController.s_currentStageID))
         {
@@ -59,7 +67,7 @@ public class ObjectivesController : MonoBehaviour
     public void CrashAction()
     {
         if (Global.isStoryMode && !finish && InGameTSVManager.instance.IsCrashEndingObjective(_Objective))
-            End(false);
+            _CrashEnded = true;
     }
 
     /// <summary>Near misses over the objective's count: 1 when the near-miss goal is reached.</summary>

@@ -5,7 +5,9 @@ using UnityEngine;
 /// The player's engine and gearbox. In gear i the speed runs from minVel to maxVel over timeToMax
 /// seconds along the gear's curve, acc_mod times as fast with the acceleration upgrade; braking runs
 /// it back, a gear per second times braking_mod, shifting down. At maxVel it shifts up (the speed
-/// holds for shiftTime) and raises ShiftAction; the RPM follows the speed within the gear.
+/// holds for shiftTime) and raises ShiftAction; the RPM follows the speed within the gear. Nitro,
+/// while its tank lasts, accelerates nitro_mod times as fast and lets the top gear run on to
+/// maxVel x nitro_vmax_mod; after it the speed falls back to maxVel at the same rate.
 /// </summary>
 public abstract class PlayerCarControlEngine : CarController, CarIE
 {
@@ -41,14 +43,28 @@ public abstract class PlayerCarControlEngine : CarController, CarIE
     {
         float lastSpeed = currentSpeed;
         Gear gear = gears[gearIndex];
+        if (nitroRunning)
+        {
+            nitroTime -= Time.deltaTime;
+            if (nitroTime <= 0f)
+            {
+                nitroTime = 0f;
+                StopNitro();
+            }
+        }
+        float boost = nitroRunning ? nitro_mod : 1f;
         if (gearTime > 0f)
         {
             gearTime -= Time.deltaTime;
         }
         else if (accelerating)
         {
-            currentAccelerationTime = Mathf.Min(currentAccelerationTime + Time.deltaTime * acc_mod, gear.timeToMax);
-            currentSpeed = GearSpeed(gear);
+            currentAccelerationTime = Mathf.Min(currentAccelerationTime + Time.deltaTime * acc_mod * boost, gear.timeToMax);
+            if (gearIndex == gears.Length - 1 && currentAccelerationTime >= gear.timeToMax)
+                currentSpeed = Mathf.MoveTowards(currentSpeed, gear.maxVel * (nitroRunning ? nitro_vmax_mod : 1f),
+                    (gear.maxVel - gear.minVel) / gear.timeToMax * acc_mod * boost * Time.deltaTime);
+            else
+                currentSpeed = GearSpeed(gear);
             if (currentSpeed >= gear.maxVel && gearIndex < gears.Length - 1)
             {
                 gearIndex++;
@@ -102,6 +118,12 @@ public abstract class PlayerCarControlEngine : CarController, CarIE
     protected void StopAcceleration()
     {
         accelerating = false;
+    }
+
+    public void StartNitro()
+    {
+        if (nitroAvailable && nitroTime > 0f)
+            nitroRunning = true;
     }
 
     protected void StopNitro()

@@ -193,9 +193,12 @@ public class DataTests
 
         Race(2);
         ModeManager.Instance.objectivesController.CrashAction();
+        gc.crashes++;
+        Host.Step();
         Assert.True(ModeManager.Instance.objectivesController.finish);
         Assert.False(gc.StageWon);
         Assert.True(gi.resultWindow.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("crashesTotal", 0));
     }
 
     [Fact]

@@ -197,6 +197,26 @@ public class RaceTests
     }
 
     [Fact]
+    public void Nitro_LiftsTheSupersTopSpeedUntilTheTankIsEmptyTheHatchHasNone()
+    {
+        foreach (int carId in new[] { 0, 2 })
+        {
+            Build(G(60, 100, 1));
+            GarageController.selectedCarIndex = carId;
+            GameButton nitro = Add<GameButton>("Nitro");
+            nitro.target = car.gameObject;
+            nitro.methodName = "StartNitro";
+            Host.Run(2f);
+            nitro.OnTouchUp();
+            Host.Run(1f);
+            Assert.Equal(carId == 2 ? 115f : 100f, car.currentSpeed, 1);
+        }
+        Host.Run(4f);
+        Assert.Equal(0f, car.amountNitro());
+        Assert.Equal(100f, car.currentSpeed, 1);
+    }
+
+    [Fact]
     public void StageTime_IsTheStagesTimeByTheChosenCarsModifierShownInWholeSeconds()
     {
         Build();
@@ -546,10 +566,11 @@ public class RaceTests
         Host.Pause(true);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(gi.pauseWindow.activeSelf);
-        GameButton resume = Add<GameButton>("Resume");
-        resume.target = car.gameObject;
-        resume.methodName = "ResetTime";
+        GameButton resume = Add<GameButton>("Resume", gi.pauseWindow.transform);
+        resume.target = gi.gameObject;
+        resume.methodName = "Resume";
         resume.OnTouchUp();
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(gi.pauseWindow.activeSelf);
     }
 }
