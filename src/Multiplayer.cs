@@ -53,12 +53,14 @@ public static class Multiplayer
     public static void RegisterMultiplayerStage(MultiplayerStage stage)
     {
         s_Stage = stage;
+        StageMenu.selectStage += RetrySearchPlayer;
         RetrySearchPlayer();
     }
 
     public static void UnregisterMultiplayerStage()
     {
         s_Stage = null;
+        StageMenu.selectStage -= RetrySearchPlayer;
     }
 
     public static void RetrySearchPlayer()
@@ -67,6 +69,8 @@ public static class Multiplayer
             return;
 
         online = null;
+        // A search still running for the stage selected before is dropped.
+        s_Stage.StopAllCoroutines();
         if (!Connectivity.IsInternetConnected())
             s_Stage.OfflineGame();
         else if (!Social.localUser.authenticated)

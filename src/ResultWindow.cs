@@ -62,6 +62,7 @@ public class ResultWindow : MonoBehaviour
     {
         missionSummary.InitObjective();
         StageController stage = StageController.Current;
+        stage.RefreshProgress();
         for (int i = 0; i < stage.AvailableMissions.Count; i++)
         {
             StageMission mission = stage.AvailableMissions[i];

@@ -46,8 +46,7 @@ public class StageController : MonoBehaviour
         if (GameController.instance == null)
             return;
 
-        OneWheel.Progress = OneWheelDrivingButton.s_DistanceTravelled;
-        WrongWay.Progress = GameController.instance.wrongWayDistance;
+        RefreshProgress();
 
         if (!_RaceStarted && GameController.instance.GameStarted)
         {
@@ -60,6 +59,13 @@ public class StageController : MonoBehaviour
                 s_DistanceMultiplayer.SimulateRace(Multiplayer.online);
             }
         }
+    }
+
+    /// <summary>The one-wheel and wrong-way missions take the race's distances.</summary>
+    public void RefreshProgress()
+    {
+        OneWheel.Progress = OneWheelDrivingButton.s_DistanceTravelled;
+        WrongWay.Progress = GameController.instance.wrongWayDistance;
     }
 
     /// <summary>A crash that costs a life shows on the player's mark of the multiplayer bar.</summary>

@@ -16,6 +16,8 @@ public class StarterPack : MonoBehaviour
     public void TryBuying()
     {
         StarterPackData bought = CurrentPack;
+        if (bought == null)
+            return;
         StoreStandIn.Purchase(PackPopupController.StorePrefix + bought.IAPID, paid =>
         {
             if (!paid)

@@ -114,6 +114,7 @@ public class DataTests
         gc.playerObj.overTaked = 15;
         for (int i = 0; i < 15; i++)
             StageController.Current.OnOverTake();
+        OneWheelDrivingButton.s_DistanceTravelled = 60;
         StarsController stars = Add<StarsController>();
         StageSummary s = Summary(stars);
         s.gameObject.SetActive(true);
@@ -123,6 +124,7 @@ public class DataTests
         Assert.Equal("10 Overtake 15/15", r.missionSummary.description.text + " " + Get<TextMesh>(row, "_Name").text + " " + Get<TextMesh>(row, "_Progress").text);
         Assert.True(Get<GameObject>(row, "_Tick").activeSelf);
         Assert.False(Get<GameObject>(r.missionRows[1], "_Tick").activeSelf);
+        Assert.Equal("60/100", Get<TextMesh>(r.missionRows[1], "_Progress").text);
         Assert.Equal("Double cash 3,500<quad material=1 size=65/>", Get<TextMesh>(s, "doubleVideoText").text);
 
         // 3 stars x 150, overtake mission 250, doubled, VIP level 1 x 1.25.

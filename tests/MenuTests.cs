@@ -263,6 +263,11 @@ public class MenuTests
         popup.Upgrade();
         Assert.True(menu.garage.activeSelf && !menu.stageSelect.activeSelf);
 
+        stages.SelectStage(1);
+        popup.gameObject.SetActive(true);
+        popup.RaceAnyway();
+        Assert.NotEqual("Race", SceneManager.GetActiveScene().name);
+        stages.SelectStage(0);
         popup.gameObject.SetActive(true);
         popup.RaceAnyway();
         Assert.True(Global.isStoryMode && !popup.gameObject.activeSelf);

@@ -91,6 +91,13 @@ public class MultiplayerTests
         }
         panel.ShowPlayer(new MultiplayerUser("me"), new MultiplayerUser("Nina") { position = 5 });
         Assert.False(panel.ComparisonUp.activeSelf || panel.ComparisonDown.activeSelf);
+
+        StageMenu stages = new GameObject("menu").AddComponent<StageMenu>();
+        stages.SelectStage(2);
+        Assert.True(panel.Lock.activeSelf && Multiplayer.online == null);
+        stages.SelectStage(0);
+        Host.Step();
+        Assert.True(panel.OnlinePlayer.activeSelf);
     }
 
     [Fact]

@@ -299,5 +299,10 @@ public class ShopTests
         menu.OneButtonPopupClick();
         Assert.Same(back, menu.backAction);
         Assert.Equal(0m, Hard);
+
+        StarterPack.CurrentPack = null;
+        popup.Show();
+        popup.Buy();
+        Assert.False(popup.gameObject.activeSelf);
     }
 }
