@@ -75,7 +75,7 @@ public static class Multiplayer
             s_Stage.OfflineGame();
         else if (!Social.localUser.authenticated)
             s_Stage.NoAuthorization();
-        else if (StageController.s_currentStageID > PlayerPrefs.GetInt("storyProgress", 0))
+        else if (StageController.CurrentStageLocked)
             s_Stage.LockStage();
         else
         {

@@ -16,6 +16,12 @@ public class StageController : MonoBehaviour
         get { return Current; }
     }
 
+    /// <summary>The selected stage is locked while it lies past the story progress.</summary>
+    public static bool CurrentStageLocked
+    {
+        get { return s_currentStageID > PlayerPrefs.GetInt("storyProgress", 0); }
+    }
+
     private static StageDistanceMultiplayer s_DistanceMultiplayer;
 
     public int StageID;

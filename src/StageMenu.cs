@@ -28,7 +28,7 @@ public class StageMenu : MonoBehaviour
     /// <summary>Starts the selected stage; one past the story progress is locked and not started.</summary>
     public void PlayStage()
     {
-        if (StageController.s_currentStageID > PlayerPrefs.GetInt("storyProgress", 0))
+        if (StageController.CurrentStageLocked)
             return;
         Global.isStoryMode = true;
         if (Global.isVipMode)
