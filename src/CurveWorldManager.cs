@@ -51,7 +51,7 @@ public class CurveWorldManager : MonoBehaviour
 
 	/// <summary>
 	/// Only the first instance registers itself and survives scene loads; later copies leave the
-	/// singleton unchanged.
+	/// singleton unchanged and are destroyed.
 	/// </summary>
 	void Awake()
 	{
@@ -61,6 +61,10 @@ public class CurveWorldManager : MonoBehaviour
 			_CurvedWorldController = GetComponent <CurvedWorld_Controller> ();
 			DontDestroyOnLoad(gameObject);
 
+		}
+		else
+		{
+			Destroy(gameObject);
 		}
 	}
 

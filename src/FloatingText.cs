@@ -38,7 +38,11 @@ public class FloatingText : MonoBehaviour
     {
         // Hides the popup while the game is paused; it then stops moving and fading until shown
         // again.
-        gameObject.SetActive(!GameController.instance.isPaused);
+        bool paused = GameController.instance.isPaused;
+        foreach (var r in renderers)
+            r.enabled = !paused;
+        if (paused)
+            return;
 
         transform.position = new Vector3(transform.position.x, transform.position.y + speed * Time.deltaTime, transform.position.z);
 

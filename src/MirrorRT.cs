@@ -16,7 +16,6 @@ public class MirrorRT : MonoBehaviour
     void Awake()
     {
         GetComponent<FlareLayer>().enabled = false;
-        RefreshFX += Refresh;
         UpdatePrefs();
     }
 
@@ -34,7 +33,11 @@ public class MirrorRT : MonoBehaviour
 
     void OnEnable()
     {
-        Initialize();
+        RefreshFX += Refresh;
+        if (!initialized)
+        {
+            Initialize();
+        }
 
         bool fxEnabled = PlayerPrefs.GetInt("fxEnabled") == 1 ? true : false;
         mirrorCam.GetComponent<Camera>().enabled = fxEnabled;

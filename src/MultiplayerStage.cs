@@ -362,10 +362,9 @@ public class MultiplayerStage : MonoBehaviour
 		// Null whenever either position is null.
 		int? num = local.position - online.position;
 
-		// Only the local position is checked, so a null online position makes num.Value throw.
 		// Example: local 12, online 5 gives 7 with the up arrow; a difference of 0 shows the down
 		// arrow.
-		if (local.position != null)
+		if (num != null)
 		{
 			ComparisonText.text = Mathf.Abs(num.Value).ToString();
 			if (num > 0)

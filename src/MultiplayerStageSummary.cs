@@ -63,6 +63,10 @@ public class MultiplayerStageSummary : MonoBehaviour
 		// endRace 0 means the local rider finished; 1 means they did not.
 		Multiplayer.local.endRace = GameController.instance.StageWon ? 0 : 1;
 
+		Logo1.GetComponent<SpriteRenderer>().sprite = winSprite;
+		Logo2.GetComponent<SpriteRenderer>().sprite = loseSprite;
+		Blenda1.GetComponent<MeshRenderer>().material = green;
+
 		// Both failed to finish: the local rider is listed as winner and both logos get the lose
 		// sprite.
 		if (Multiplayer.online.endRace > 0 && !GameController.instance.StageWon)

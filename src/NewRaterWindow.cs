@@ -89,7 +89,9 @@ public class NewRaterWindow : RaterWindow
 		string defaultEmail = null;
 		bool showCC = true;
 		SharePlugin.Share(email, subject, body, defaultEmail, showCC);
-		// Delays the thanks and reward by one second after the share call.
+		// Delays the thanks and reward by one second after the share call; a second tap within it
+		// restarts the wait, so the reward is credited once.
+		CancelInvoke ("ShowThank");
 		Invoke ("ShowThank", 1);
 	}
 

@@ -26,6 +26,11 @@ public class OfferBox : MonoBehaviour
 		InvokeRepeating("Shake", 5f, 4f);
 	}
 
+	void OnDisable()
+	{
+		CancelInvoke("Shake");
+	}
+
 	public void Shake()
 	{
 		if (gameObject.activeSelf)

@@ -661,10 +661,9 @@ public class PlayerCarControl : PlayerCarControlEngine {
         {
             return;
         }
-        ModeManager.Instance.objectivesController.CrashAction();
-        // In multiplayer, bumping an AI racer is not a crash at all; note that the objective crash
-        // hook has already run above this point.
+        // In multiplayer, bumping an AI racer is not a crash at all.
         if (Global.raceMode == Global.RaceTypeEnum.multiplayer && incomingCollision.GetType() == typeof(AICarControl)) return;
+        ModeManager.Instance.objectivesController.CrashAction();
         GameController.instance.crashes++;
         if (incomingCollision.GetType() == typeof(AICarControl))
             GameController.instance.crashesAICar++;

@@ -6,7 +6,9 @@ public class PlayerMusic: MonoBehaviour {
     /// </summary>
     public static bool IsMusicActive()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.mivefen.ismusicactive.UnityPlugin");
-        return jc.CallStatic<bool>("isMusicActive");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.mivefen.ismusicactive.UnityPlugin"))
+        {
+            return jc.CallStatic<bool>("isMusicActive");
+        }
     }
 }

@@ -105,6 +105,8 @@ public class ShopButton : Touchable
 
     public override void OnTouchUp()
     {
+        // Restores the pressed scale on every release, before any early return.
+        iTween.ScaleTo(gameObject, originalScale, 0.2f);
         // Ignores the release while the parent list is still scrolling.
         if (controller.controller != null && controller.controller.IsMove())
         {
@@ -177,8 +179,5 @@ public class ShopButton : Touchable
                 }
             }
         }
-        // Restores the pressed scale only when the tap goes through; the early returns leave the
-        // button shrunk.
-        iTween.ScaleTo(gameObject, originalScale, 0.2f);
     }
 }

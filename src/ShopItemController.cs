@@ -109,10 +109,10 @@ public class ShopItemController : MonoBehaviour
                 if (Array.IndexOf(weird_no_cents_currency_codes, meta.isoCurrencyCode) == -1)
                     price += 0.99f;
 
-                // Only the first number with a separator inside the store string is swapped,
-                // keeping the currency symbol and layout; a price string with no separator is left
-                // unchanged.
-                str = Regex.Replace(meta.localizedPriceString, @"\d+(.|,)\d+", price.ToString());
+                // A number with separators (thousands and cents alike) inside the store string is
+                // swapped, keeping the currency symbol and layout; a price string with no separator
+                // is left unchanged.
+                str = Regex.Replace(meta.localizedPriceString, @"\d+([.,]\d+)+", price.ToString());
             }
 
             oldPirce.localizationParams = new[] { str };

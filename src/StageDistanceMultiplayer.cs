@@ -110,7 +110,7 @@ public class StageDistanceMultiplayer : StageDistance
 
 	public void SimulateRace (MultiplayerUser player)
 	{
-		if (Multiplayer.online == null && !Global.isStoryMode || !KIllSwitch.dailyUpdate)
+		if (Multiplayer.online == null && !Global.isStoryMode && !KIllSwitch.dailyUpdate)
 			return;
 
 		if ((Global.playModeType == Global.PlayModeType.daily_race && !KIllSwitch.dailyUpdate))
@@ -121,8 +121,7 @@ public class StageDistanceMultiplayer : StageDistance
 		// two crashes leave 62 - 6.52 = 55.48 s.
 		raceTime = (int)player.raceTime.Value - (player.crash != null ? player.crash.Length * crashTime : 0);
 		endRace = player.endRace.Value;
-		// Throws when crash is null even though the line above allows it.
-		crash = player.crash.ToList<int> ();
+		crash = player.crash != null ? player.crash.ToList<int> () : new List<int> ();
 
 		// Progress per fixed step, so the ghost reaches 1 after raceTime seconds of moving steps.
 		percentageOneframe = Time.fixedDeltaTime / raceTime;

@@ -371,9 +371,32 @@ public class MenuTests
         Assert.True(window.feedback.activeSelf && !window.main.activeSelf);
         window.message.text = "Great";
         window.Send();
+        window.Send();
         Assert.Equal(rater.RaterFeedbackMail + "Great", SharePlugin.LastEmail + SharePlugin.LastBody);
         Host.Run(1.1f);
         Assert.True(window.thanks.activeSelf);
+        Assert.Equal(1000m, shop.GetMoney(ShopManager.CurrencyType.soft));
+    }
+
+    [Fact]
+    public void EffectsSliderSwitchesTheMirror()
+    {
+        Host.Reset();
+        var mirror = Inactive<MirrorRT>();
+        mirror.gameObject.AddComponent<FlareLayer>();
+        mirror.mirrorCam = Make<Camera>();
+        mirror.mirrorMat = new Material();
+        mirror.gameObject.SetActive(true);
+        RenderTexture rt = mirror.rt;
+        mirror.gameObject.SetActive(false);
+        mirror.gameObject.SetActive(true);
+        Assert.Same(rt, mirror.mirrorMat.mainTexture);
+        var slider = Inactive<GameSliderFX>();
+        slider.sliderBar = Make<MeshRenderer>().gameObject;
+        slider.sliderButton = Obj(true);
+        slider.gameObject.SetActive(true);
+        slider.OnTouchUp();
+        Assert.False(mirror.mirrorCam.enabled);
     }
 
     [Fact]

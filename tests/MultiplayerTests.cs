@@ -19,6 +19,7 @@ public class MultiplayerTests
         TutorialController.tutorialOn = false;
         KIllSwitch.multiplayer = true;
         KIllSwitch.dailyUpdate = true;
+        Global.playModeType = Global.PlayModeType.free_mode;
         StageController.s_currentStageID = 0;
         GarageController.selectedCarIndex = 0;
         Multiplayer.online = null;
@@ -91,6 +92,8 @@ public class MultiplayerTests
         }
         panel.ShowPlayer(new MultiplayerUser("me"), new MultiplayerUser("Nina") { position = 5 });
         Assert.False(panel.ComparisonUp.activeSelf || panel.ComparisonDown.activeSelf);
+        panel.ShowPlayer(new MultiplayerUser("me") { position = 4 }, new MultiplayerUser("Nina"));
+        Assert.Equal("", panel.ComparisonText.text);
 
         StageMenu stages = new GameObject("menu").AddComponent<StageMenu>();
         stages.SelectStage(2);
@@ -146,6 +149,7 @@ public class MultiplayerTests
     public void GhostReplaysTheRecordedRunWithCrashPausesAndDropOut()
     {
         Begin();
+        KIllSwitch.dailyUpdate = false;
         GameController race = Race();
         Multiplayer.local = new MultiplayerUser("me");
         Multiplayer.online = User("Tom", 10.9f, 5, 1);
@@ -185,6 +189,11 @@ public class MultiplayerTests
         Assert.Equal(Color.green, Get<SpriteRenderer>(bar, "ProgressColor").color);
         Assert.Equal(player.position.x - Multiplayer.Distance, line.transform.position.x, 1);
         Assert.Equal(Multiplayer.Distance.ToString("0") + "m", line.distance.text);
+
+        MultiplayerUser noCrashes = User("Kim", 10, 0);
+        noCrashes.crash = null;
+        bar.SimulateRace(noCrashes);
+        Assert.False(bar.CrashTime(1));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Renderer, MeshRenderer and SpriteRenderer: material and sprite state, unit-box bounds.
+// Stand-in for Unity's Renderer, MeshRenderer and SpriteRenderer: material, sprite and enabled state, unit-box bounds.
 using System;
 
 namespace UnityEngine
@@ -32,6 +32,8 @@ namespace UnityEngine
         }
 
         public Bounds bounds => transform.WorldBox(Vector3.zero, Vector3.one);
+
+        public bool enabled { get; set; } = true;
     }
 
     /// <summary>A mesh renderer (state only).</summary>
