@@ -41,7 +41,7 @@ public class CarRotation : MonoBehaviour {
 	private void Start() {
 		lastPosZ = transform.position.z;
 		// Holds true when debugging is off; speed reads debugTargetSpeed directly.
-		debugSpeed = debugTargetSpeed == 0 ? true : false;
+		debugSpeed = debugTargetSpeed == 0;
 
 		offsetY = 90;
 	}

@@ -39,7 +39,7 @@ public class MirrorRT : MonoBehaviour
             Initialize();
         }
 
-        bool fxEnabled = PlayerPrefs.GetInt("fxEnabled") == 1 ? true : false;
+        bool fxEnabled = PlayerPrefs.GetInt("fxEnabled") == 1;
         mirrorCam.GetComponent<Camera>().enabled = fxEnabled;
        
         if (model != null)
@@ -70,7 +70,7 @@ public class MirrorRT : MonoBehaviour
         }
 
         // Only 1 turns the effect on; any other value turns it off.
-        bool fxEnabled = i == 1 ? true : false;
+        bool fxEnabled = i == 1;
         mirrorCam.GetComponent<Camera>().enabled = fxEnabled;
 
         if (model != null)

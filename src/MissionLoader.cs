@@ -35,14 +35,14 @@ public class MissionLoader : MonoBehaviour
         switch (type)
         {
             case 0:
-                base.gameObject.SetActive(value: true);
+                gameObject.SetActive(true);
                 title.localizationId = "near_misses";
                 title.Refresh();
                 description.text = InGameTSVManager.instance.GetNearMissCount(objectiv, StageController.s_currentStageID).ToString();
                 icon.sprite = nearMissy;
                 break;
             case 4:
-                base.gameObject.SetActive(value: true);
+                gameObject.SetActive(true);
                 title.localizationId = MenuController.GetNameModeObjective(4, true);
                 title.Refresh();
                 // The stage start time is scaled by the selected car's extra-time modifier, e.g. a
@@ -60,7 +60,7 @@ public class MissionLoader : MonoBehaviour
         // was.
         if (VipModeWindows.playerAmountLvl == 0)
         {
-            base.gameObject.SetActive(value: true);
+            gameObject.SetActive(true);
             icon.sprite = time;
             title.localizationId = MenuController.GetVipModeTranslation();
             title.Refresh();

@@ -33,14 +33,14 @@ public class MissionSummary : MonoBehaviour
         switch (type)
         {
             case 0:
-                base.gameObject.SetActive(value: true);
+                gameObject.SetActive(true);
                 title.localizationId = "near_misses";
                 title.Refresh();
                 description.text = InGameTSVManager.instance.GetNearMissCount(objectiv, StageController.s_currentStageID).ToString();
                 icon.sprite = nearMissy;
                 break;
             case 4:
-                base.gameObject.SetActive(value: true);
+                gameObject.SetActive(true);
                 title.localizationId = MenuController.GetNameModeObjective(4, true);
                 title.Refresh();
                 // Example: a 60 s stage with a 1.5 car modifier gives 90. The extraTime value is
@@ -56,7 +56,7 @@ public class MissionSummary : MonoBehaviour
         // Only shown when playerAmountLvl is 0.
         if (VipModeWindows.playerAmountLvl == 0)
         {
-            base.gameObject.SetActive(value: true);
+            gameObject.SetActive(true);
             icon.sprite = time;
             title.localizationId = MenuController.GetVipModeTranslation();
             title.Refresh();

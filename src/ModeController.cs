@@ -24,7 +24,7 @@ public class ModeController : MonoBehaviour
         if (Global.RacesPlayed == 0)
         {
             Vector3 localPosition = Vector3.zero;
-            _Hand.SetActive(value: true);
+            _Hand.SetActive(true);
             for (int i = 0; i < _Buttons.Length; i++)
             {
                 localPosition = _Buttons[i].transform.parent.localPosition;

@@ -178,7 +178,7 @@ public class MultiplayerStage : MonoBehaviour
 
 	static bool CheckConnectivity()
 	{
-		return Connectivity.IsInternetConnected() ? true : false;
+		return Connectivity.IsInternetConnected();
 	}
 
 	public void NoAuthorization()

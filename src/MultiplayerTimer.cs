@@ -26,7 +26,7 @@ public class MultiplayerTimer : MonoBehaviour
         // and resetTime 24, the timer runs until 10:00 the next day.
         if (end.AddHours(resetTime) > DateTime.Now)
         {
-            timerText.gameObject.SetActive(value: true);
+            timerText.gameObject.SetActive(true);
             TimeSpan timeSpan = end.AddHours(resetTime) - DateTime.Now;
             // Pads each part to two digits, e.g. 7 becomes "07". The hours are whole hours, so 47
             // hours left on a 48-hour tier read 47.
@@ -38,7 +38,7 @@ public class MultiplayerTimer : MonoBehaviour
         }
         else
         {
-            timerText.gameObject.SetActive(value: false);
+            timerText.gameObject.SetActive(false);
             if (endTime != null)
             {
                 endTime();

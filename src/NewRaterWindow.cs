@@ -85,7 +85,7 @@ public class NewRaterWindow : RaterWindow
 		Global.showRater = false;
 		string email = StandardRater.Instance.RaterFeedbackMail;
 		string subject = "Feedback";
-		string body = message.text.ToString();
+		string body = message.text;
 		string defaultEmail = null;
 		bool showCC = true;
 		SharePlugin.Share(email, subject, body, defaultEmail, showCC);

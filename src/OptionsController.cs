@@ -61,7 +61,7 @@ public class OptionsController : MonoBehaviour
         UpdatePane();
         // Hides the language row's grandparent object, so the language option is not shown on this
         // pane.
-        lang.gameObject.transform.parent.transform.parent.gameObject.SetActive(value: false);
+        lang.gameObject.transform.parent.transform.parent.gameObject.SetActive(false);
     }
 
     private void OnDisable()
@@ -124,7 +124,7 @@ public class OptionsController : MonoBehaviour
     public void ToggleLanguage()
     {
         MenuController.instance.OpenLanguage();
-        colliderLock.SetActive(value: true);
+        colliderLock.SetActive(true);
     }
 
     public void Refresh()
@@ -134,6 +134,6 @@ public class OptionsController : MonoBehaviour
 
     public void HideColliderLock()
     {
-        colliderLock.SetActive(value: false);
+        colliderLock.SetActive(false);
     }
 }

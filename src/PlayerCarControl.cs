@@ -190,7 +190,7 @@ public class PlayerCarControl : PlayerCarControlEngine {
     // Use this for initialization
     void Start () {
         EngineSoundController.instance.StartEngine(1000);
-        GameObject lights = (GameObject)Instantiate(Resources.Load<GameObject>("flareNew"));
+        GameObject lights = Instantiate(Resources.Load<GameObject>("flareNew"));
         Vector3 oldPos = lights.transform.localPosition;
         Quaternion oldRot = lights.transform.localRotation;
         lights.transform.SetParent(carBody.transform);
@@ -209,7 +209,7 @@ public class PlayerCarControl : PlayerCarControlEngine {
 
         acc_mod = InGameTSVManager.instance.GetAccelerationUpgrade(carID, CarsData.carsInfo[carID].acceleration);
         braking_mod = InGameTSVManager.instance.GetBrakingUpgrade(carID, CarsData.carsInfo[carID].brake);
-        nitroAvailable = (InGameTSVManager.instance.NitronAvaible(carID) && CarsData.carsInfo[carID].nitro > 0) ? true : false;
+        nitroAvailable = InGameTSVManager.instance.NitronAvaible(carID) && CarsData.carsInfo[carID].nitro > 0;
         nitro_mod = InGameTSVManager.instance.GetNitroUpgrade(carID);
         nitro_vmax_mod = InGameTSVManager.instance.GetNitroVmax(carID);
         nitroMaxTime = nitroTime = InGameTSVManager.instance.GetNitroTime(carID, CarsData.carsInfo[carID].nitro);
@@ -552,7 +552,7 @@ public class PlayerCarControl : PlayerCarControlEngine {
             GameController.instance.gameOver = true;
             SoundManager.instance.StopHornSound();
             PlayerPrefs.SetInt("deadCount", PlayerPrefs.GetInt("deadCount", 0) + 1);
-            GameObject tempExplosive = (GameObject)Instantiate(explosive);
+            GameObject tempExplosive = Instantiate(explosive);
             Vector3 tempPos = gameObject.transform.position;
             // Explosion is placed at three quarters of the car's height, pulled back by 40 percent
             // of its length along x.
@@ -560,7 +560,7 @@ public class PlayerCarControl : PlayerCarControlEngine {
             tempPos.x -= carCollider.bounds.size.x * 0.4f;
             tempExplosive.transform.position = tempPos;
 
-            tempExplosive = (GameObject)Instantiate(explosive);
+            tempExplosive = Instantiate(explosive);
             tempPos = trafficCar.GetGameObject().transform.position;
             tempPos.y = trafficCar.GetCollider().bounds.max.y * 0.75f;
             tempPos.x -= trafficCar.GetCollider().bounds.size.x * 0.4f;

@@ -12,7 +12,7 @@ public class PlayerList : MonoBehaviour
 
     void OnEnable()
     {
-        box.SetActive(cars.Count() > 1 ? true : false);
+        box.SetActive(cars.Count() > 1);
     }
 
     private void OnDisable()
@@ -26,7 +26,7 @@ public class PlayerList : MonoBehaviour
         // Rows are matched to cars by index, so items must already hold at least as many rows as
         // cars will be added.
         items[cars.Count - 1].pos = cars.Count();
-        box.SetActive(cars.Count() > 1 ? true : false);
+        box.SetActive(cars.Count() > 1);
         activeCar = cars.Count() - 1;
     }
 

@@ -74,7 +74,7 @@ public class StageDistanceMultiplayer : StageDistance
 		ScaleProgressbar ();
 
 		// Keeps the distance label halfway between the two bikes on the x axis.
-		distance.transform.position = new Vector3 (Vector3.Lerp ((Vector3)moto1.transform.position, (Vector3)moto2.transform.position, 0.5f).x, distance.transform.position.y, distance.transform.position.z);
+		distance.transform.position = new Vector3 (Vector3.Lerp (moto1.transform.position, moto2.transform.position, 0.5f).x, distance.transform.position.y, distance.transform.position.z);
 
 		// A positive Distance, with the local rider ahead, shows green.
 		if (Multiplayer.Distance > 0)
@@ -236,7 +236,7 @@ public class StageDistanceMultiplayer : StageDistance
 			}
 
 			// The x gap divided by the fixed track width gives the bar scale.
-			float localDistance = ((Vector3)moto2.parent.transform.position - (Vector3)moto1.transform.position).x / 452.5999f;
+			float localDistance = (moto2.parent.transform.position - moto1.transform.position).x / 452.5999f;
 			DistanceProgresbar.transform.localScale = new Vector3 (localDistance, DistanceProgresbar.transform.localScale.y, DistanceProgresbar.transform.localScale.z);
 
 			if (StageDistanceMultiplayerLine.Instance != null)

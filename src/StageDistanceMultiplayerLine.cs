@@ -182,7 +182,7 @@ public class StageDistanceMultiplayerLine : MonoBehaviour
 				yield return null;
 			else 
 			{
-				pin.transform.localPosition = Vector3.MoveTowards (pin.transform.localPosition, newPos, (float)(speed * Time.deltaTime)); 
+				pin.transform.localPosition = Vector3.MoveTowards (pin.transform.localPosition, newPos, speed * Time.deltaTime); 
 				
 				yield return null;
 			}
