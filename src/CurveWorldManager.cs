@@ -26,17 +26,17 @@ public class CurveWorldManager : MonoBehaviour
 	float init_time_min;
 	float init_time_max;
 
-	float min_m_k;
-	float max_m_k;
+	float min_up_angle;
+	float max_up_angle;
 
-	float min_z_n;
-	float max_z_n;
+	float min_down_angle;
+	float max_down_angle;
 
-	float min_p_j;
-	float max_p_j;
+	float min_right_angle;
+	float max_right_angle;
 
-	float min_l_t;
-	float max_l_t;
+	float min_left_angle;
+	float max_left_angle;
 
 	float min_time_next;
 	float max_time_next;
@@ -104,17 +104,17 @@ public class CurveWorldManager : MonoBehaviour
 		init_time_min = InGameTSVManager.instance.WorldInitTimeRange( ID , 0 );
 		init_time_max = InGameTSVManager.instance.WorldInitTimeRange( ID , 1 );
 
-		min_m_k = InGameTSVManager.instance.WorldUpAngleRange( ID , 0 );
-		max_m_k = InGameTSVManager.instance.WorldUpAngleRange( ID , 1 );
+		min_up_angle = InGameTSVManager.instance.WorldUpAngleRange( ID , 0 );
+		max_up_angle = InGameTSVManager.instance.WorldUpAngleRange( ID , 1 );
 
-		min_z_n = InGameTSVManager.instance.WorldDownAngleRange( ID , 0 );
-		max_z_n = InGameTSVManager.instance.WorldDownAngleRange( ID , 1 );
+		min_down_angle = InGameTSVManager.instance.WorldDownAngleRange( ID , 0 );
+		max_down_angle = InGameTSVManager.instance.WorldDownAngleRange( ID , 1 );
 
-		min_p_j = InGameTSVManager.instance.WorldRightAngleRange( ID , 0 );
-		max_p_j = InGameTSVManager.instance.WorldRightAngleRange( ID , 1 );
+		min_right_angle = InGameTSVManager.instance.WorldRightAngleRange( ID , 0 );
+		max_right_angle = InGameTSVManager.instance.WorldRightAngleRange( ID , 1 );
 
-		min_l_t = InGameTSVManager.instance.WorldLeftAngleRange( ID , 0 );
-		max_l_t = InGameTSVManager.instance.WorldLeftAngleRange( ID , 1 );
+		min_left_angle = InGameTSVManager.instance.WorldLeftAngleRange( ID , 0 );
+		max_left_angle = InGameTSVManager.instance.WorldLeftAngleRange( ID , 1 );
 
 		min_time_next = InGameTSVManager.instance.WorldNextTimeRange( ID , 0 );
 		max_time_next = InGameTSVManager.instance.WorldNextTimeRange( ID , 1 );
@@ -247,7 +247,7 @@ public class CurveWorldManager : MonoBehaviour
 			if (bendDirection == 0)
 			{
 				// Random right bending
-				angle = Random.Range(min_p_j, max_p_j);
+				angle = Random.Range(min_right_angle, max_right_angle);
 			}
 			else if(bendDirection == 1)
 			{
@@ -257,7 +257,7 @@ public class CurveWorldManager : MonoBehaviour
 			else if(bendDirection == 2)
 			{
 				// Random left bending
-				angle = Random.Range(min_l_t, max_l_t);
+				angle = Random.Range(min_left_angle, max_left_angle);
 			}
 			_BendingVector.x = angle;
 		}
@@ -266,7 +266,7 @@ public class CurveWorldManager : MonoBehaviour
 			if (bendDirection == 0)
 			{
 				// Random up bending
-				angle = Random.Range(min_m_k, max_m_k);
+				angle = Random.Range(min_up_angle, max_up_angle);
 			}
 			else if (bendDirection == 1)
 			{
@@ -276,7 +276,7 @@ public class CurveWorldManager : MonoBehaviour
 			else if (bendDirection == 2)
 			{
 				// Random Down bending
-				angle = Random.Range(min_z_n, max_z_n);
+				angle = Random.Range(min_down_angle, max_down_angle);
 			}
 			_BendingVector.y = angle;
 		}

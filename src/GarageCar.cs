@@ -17,7 +17,7 @@ public class GarageCar : MonoBehaviour
     {
         // The old transform is read after Destroy, which is deferred to end of frame, so its
         // parent and local pose are still readable here.
-        Transform temp = tears[0].transform;
+        Transform oldWheel = tears[0].transform;
 
         // Every new wheel takes the layer of the first old wheel.
         int layer = tears[0].layer;
@@ -33,21 +33,21 @@ public class GarageCar : MonoBehaviour
 
         tears[0] = Instantiate(Resources.Load<GameObject>(path));
 
-        tears[0].transform.parent = temp.parent;
-        tears[0].transform.localPosition = temp.localPosition;
-        tears[0].transform.localEulerAngles = temp.localEulerAngles;
-        tears[0].transform.localScale = temp.localScale;
+        tears[0].transform.parent = oldWheel.parent;
+        tears[0].transform.localPosition = oldWheel.localPosition;
+        tears[0].transform.localEulerAngles = oldWheel.localEulerAngles;
+        tears[0].transform.localScale = oldWheel.localScale;
         tears[0].layer = layer;
 
         Vector3 newScale = tears[0].transform.localScale;
         // Scales Y and Z so the new wheel's world width on X matches the old one, e.g. old 0.4
         // over new 0.5 gives 0.8; X is left unscaled.
-        float temp1 = (size.x / tears[0].GetComponent<Renderer>().bounds.size.x);
-        newScale.z *= temp1;
-        newScale.y *= temp1;
+        float widthRatio = (size.x / tears[0].GetComponent<Renderer>().bounds.size.x);
+        newScale.z *= widthRatio;
+        newScale.y *= widthRatio;
         tears[0].transform.localScale = newScale;
 
-        temp = tears[1].transform;
+        oldWheel = tears[1].transform;
 
         size = tears[1].GetComponent<Renderer>().bounds.size;
         Destroy(tears[1]);
@@ -58,19 +58,19 @@ public class GarageCar : MonoBehaviour
 
         tears[1] = Instantiate(Resources.Load<GameObject>(path));
 
-        tears[1].transform.parent = temp.parent;
-        tears[1].transform.localPosition = temp.localPosition;
-        tears[1].transform.localEulerAngles = temp.localEulerAngles;
-        tears[1].transform.localScale = temp.localScale;
+        tears[1].transform.parent = oldWheel.parent;
+        tears[1].transform.localPosition = oldWheel.localPosition;
+        tears[1].transform.localEulerAngles = oldWheel.localEulerAngles;
+        tears[1].transform.localScale = oldWheel.localScale;
         tears[1].layer = layer;
 
         newScale = tears[1].transform.localScale;
-        temp1 = (size.x / tears[1].GetComponent<Renderer>().bounds.size.x);
-        newScale.z *= temp1;
-        newScale.y *= temp1;
+        widthRatio = (size.x / tears[1].GetComponent<Renderer>().bounds.size.x);
+        newScale.z *= widthRatio;
+        newScale.y *= widthRatio;
         tears[1].transform.localScale = newScale;
 
-        temp = tears[2].transform;
+        oldWheel = tears[2].transform;
 
         size = tears[2].GetComponent<Renderer>().bounds.size;
         Destroy(tears[2]);
@@ -81,19 +81,19 @@ public class GarageCar : MonoBehaviour
 
         tears[2] = Instantiate(Resources.Load<GameObject>(path));
 
-        tears[2].transform.parent = temp.parent;
-        tears[2].transform.localPosition = temp.localPosition;
-        tears[2].transform.localEulerAngles = temp.localEulerAngles;
-        tears[2].transform.localScale = temp.localScale;
+        tears[2].transform.parent = oldWheel.parent;
+        tears[2].transform.localPosition = oldWheel.localPosition;
+        tears[2].transform.localEulerAngles = oldWheel.localEulerAngles;
+        tears[2].transform.localScale = oldWheel.localScale;
         tears[2].layer = layer;
 
         newScale = tears[2].transform.localScale;
-        temp1 = (size.x / tears[2].GetComponent<Renderer>().bounds.size.x);
-        newScale.z *= temp1;
-        newScale.y *= temp1;
+        widthRatio = (size.x / tears[2].GetComponent<Renderer>().bounds.size.x);
+        newScale.z *= widthRatio;
+        newScale.y *= widthRatio;
         tears[2].transform.localScale = newScale;
 
-        temp = tears[3].transform;
+        oldWheel = tears[3].transform;
 
         size = tears[3].GetComponent<Renderer>().bounds.size;
         Destroy(tears[3]);
@@ -104,16 +104,16 @@ public class GarageCar : MonoBehaviour
 
         tears[3] = Instantiate(Resources.Load<GameObject>(path));
 
-        tears[3].transform.parent = temp.parent;
-        tears[3].transform.localPosition = temp.localPosition;
-        tears[3].transform.localEulerAngles = temp.localEulerAngles;
-        tears[3].transform.localScale = temp.localScale;
+        tears[3].transform.parent = oldWheel.parent;
+        tears[3].transform.localPosition = oldWheel.localPosition;
+        tears[3].transform.localEulerAngles = oldWheel.localEulerAngles;
+        tears[3].transform.localScale = oldWheel.localScale;
         tears[3].layer = layer;
 
         newScale = tears[3].transform.localScale;
-        temp1 = (size.x / tears[3].GetComponent<Renderer>().bounds.size.x);
-        newScale.z *= temp1;
-        newScale.y *= temp1;
+        widthRatio = (size.x / tears[3].GetComponent<Renderer>().bounds.size.x);
+        newScale.z *= widthRatio;
+        newScale.y *= widthRatio;
         tears[3].transform.localScale = newScale;
     }
 }

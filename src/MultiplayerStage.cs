@@ -360,14 +360,14 @@ public class MultiplayerStage : MonoBehaviour
 		RefreshOnlineAvatar();
 
 		// Null whenever either position is null.
-		int? num = local.position - online.position;
+		int? difference = local.position - online.position;
 
 		// Example: local 12, online 5 gives 7 with the up arrow; a difference of 0 shows the down
 		// arrow.
-		if (num != null)
+		if (difference != null)
 		{
-			ComparisonText.text = Mathf.Abs(num.Value).ToString();
-			if (num > 0)
+			ComparisonText.text = Mathf.Abs(difference.Value).ToString();
+			if (difference > 0)
 			{
 				ComparisonUp.SetActive(true);
 				ComparisonDown.SetActive(false);

@@ -30,10 +30,10 @@ public class MultiplayerTimer : MonoBehaviour
             TimeSpan timeSpan = end.AddHours(resetTime) - DateTime.Now;
             // Pads each part to two digits, e.g. 7 becomes "07". The hours are whole hours, so 47
             // hours left on a 48-hour tier read 47.
-            string text = ((int)timeSpan.TotalHours).ToString("00");
-            string text2 = ((timeSpan.Minutes <= 9) ? ("0" + timeSpan.Minutes) : timeSpan.Minutes.ToString());
-            string text3 = ((timeSpan.Seconds <= 9) ? ("0" + timeSpan.Seconds) : timeSpan.Seconds.ToString());
-            timerText.localizationParams = new string[3] { text, text2, text3 };
+            string hours = ((int)timeSpan.TotalHours).ToString("00");
+            string minutes = timeSpan.Minutes <= 9 ? "0" + timeSpan.Minutes : timeSpan.Minutes.ToString();
+            string seconds = timeSpan.Seconds <= 9 ? "0" + timeSpan.Seconds : timeSpan.Seconds.ToString();
+            timerText.localizationParams = new string[3] { hours, minutes, seconds };
             timerText.Refresh();
         }
         else

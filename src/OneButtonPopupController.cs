@@ -17,12 +17,12 @@ public class OneButtonPopupController : MonoBehaviour
 		// TextMesh draws quads with the renderer's second material slot.
 		if (text.text.Contains("<quad"))
 		{
-			MeshRenderer component = text.GetComponent<MeshRenderer>();
-			List<Material> list = new List<Material>();
+			MeshRenderer textRenderer = text.GetComponent<MeshRenderer>();
+			List<Material> materials = new List<Material>();
 			// The font material stays in slot 0; the currency icon goes in slot 1.
-			list.Add(component.material);
-			list.Add(quadHard);
-			component.materials = list.ToArray();
+			materials.Add(textRenderer.material);
+			materials.Add(quadHard);
+			textRenderer.materials = materials.ToArray();
 		}
 	}
 
@@ -30,11 +30,11 @@ public class OneButtonPopupController : MonoBehaviour
 	{
 		if (text.text.Contains("<quad"))
 		{
-			MeshRenderer component = text.GetComponent<MeshRenderer>();
-			List<Material> list = new List<Material>();
-			list.Add(component.material);
-			list.Add(quadSoft);
-			component.materials = list.ToArray();
+			MeshRenderer textRenderer = text.GetComponent<MeshRenderer>();
+			List<Material> materials = new List<Material>();
+			materials.Add(textRenderer.material);
+			materials.Add(quadSoft);
+			textRenderer.materials = materials.ToArray();
 		}
 	}
 }

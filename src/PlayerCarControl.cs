@@ -1023,61 +1023,61 @@ public class PlayerCarControl : PlayerCarControlEngine {
         else{
             if (isBrakesOn)
             {
-                Vector3 temp1 = carBody.transform.localEulerAngles;
+                Vector3 bodyAngles = carBody.transform.localEulerAngles;
 
                 // Euler x comes back in 0 to 360; this maps it to a signed angle so clamping to
                 // plus or minus maxRotFB works.
-                if (temp1.x > 180)
-                    temp1.x -= 360;
+                if (bodyAngles.x > 180)
+                    bodyAngles.x -= 360;
 
                 // Nose dips at maxRotFB divided by rotTimeB per second; with 3 and 0.1 that is 30
                 // degrees per second, reaching the limit in 0.1 s.
-                temp1.x += Time.deltaTime * maxRotFB / rotTimeB;
+                bodyAngles.x += Time.deltaTime * maxRotFB / rotTimeB;
 
-                if (temp1.x > maxRotFB)
-                    temp1.x = maxRotFB;
+                if (bodyAngles.x > maxRotFB)
+                    bodyAngles.x = maxRotFB;
 
-                carBody.transform.localEulerAngles = temp1;
+                carBody.transform.localEulerAngles = bodyAngles;
             }
             else
             {
                 if ((isThrottleOn || autoAcceleration) && gearTime<=0f)
                 {
-                    Vector3 temp1 = carBody.transform.localEulerAngles;
+                    Vector3 bodyAngles = carBody.transform.localEulerAngles;
 
-                    if (temp1.x > 180)
-                        temp1.x -= 360;
+                    if (bodyAngles.x > 180)
+                        bodyAngles.x -= 360;
 
-                    temp1.x -= Time.deltaTime * maxRotFB * rotTimeF;
+                    bodyAngles.x -= Time.deltaTime * maxRotFB * rotTimeF;
 
-                    if (temp1.x < -maxRotFB)
-                        temp1.x = -maxRotFB;
+                    if (bodyAngles.x < -maxRotFB)
+                        bodyAngles.x = -maxRotFB;
 
-                    carBody.transform.localEulerAngles = temp1;
+                    carBody.transform.localEulerAngles = bodyAngles;
                 }
                 else
                 {
-                    Vector3 temp1 = carBody.transform.localEulerAngles;
+                    Vector3 bodyAngles = carBody.transform.localEulerAngles;
 
-                    if (temp1.x > 180)
-                        temp1.x -= 360;
+                    if (bodyAngles.x > 180)
+                        bodyAngles.x -= 360;
 
-                    if (temp1.x < 0)
+                    if (bodyAngles.x < 0)
                     {
-                        temp1.x += Time.deltaTime * maxRotFB * rotTimeF * 0.7f;
+                        bodyAngles.x += Time.deltaTime * maxRotFB * rotTimeF * 0.7f;
 
-                        if (temp1.x > 0)
-                            temp1.x = 0;
+                        if (bodyAngles.x > 0)
+                            bodyAngles.x = 0;
                     }
-                    else if (temp1.x > 0)
+                    else if (bodyAngles.x > 0)
                     {
-                        temp1.x -= Time.deltaTime * maxRotFB * rotTimeB * 0.7f;
+                        bodyAngles.x -= Time.deltaTime * maxRotFB * rotTimeB * 0.7f;
 
-                        if (temp1.x < 0)
-                            temp1.x = 0;
+                        if (bodyAngles.x < 0)
+                            bodyAngles.x = 0;
                     }
 
-                    carBody.transform.localEulerAngles = temp1;
+                    carBody.transform.localEulerAngles = bodyAngles;
                 }
             }
             if (Mathf.Abs(turnValue) > 0.1f)
@@ -1087,71 +1087,71 @@ public class PlayerCarControl : PlayerCarControlEngine {
                 float currModSpeed = currentSpeed / 100f;
                 if (currModSpeed > 1f) currModSpeed = 1f;
 
-                Vector3 temp1 = carBody.transform.localEulerAngles;
+                Vector3 bodyAngles = carBody.transform.localEulerAngles;
 
-                if (temp1.z > 180)
-                    temp1.z -= 360;
+                if (bodyAngles.z > 180)
+                    bodyAngles.z -= 360;
 
 
                 if (turnValue > 0)
                 {
-                    temp1.z -= Time.deltaTime * turnValue * maxRotLR * rotTimeLR;
+                    bodyAngles.z -= Time.deltaTime * turnValue * maxRotLR * rotTimeLR;
 
-                    if (temp1.z < -maxRotLR * currModSpeed)
-                        temp1.z = -maxRotLR * currModSpeed;
+                    if (bodyAngles.z < -maxRotLR * currModSpeed)
+                        bodyAngles.z = -maxRotLR * currModSpeed;
                 }
                 else if (turnValue < 0)
                 {
-                    temp1.z -= Time.deltaTime * turnValue * maxRotLR * rotTimeLR;
+                    bodyAngles.z -= Time.deltaTime * turnValue * maxRotLR * rotTimeLR;
 
-                    if (temp1.z > maxRotLR * currModSpeed)
-                        temp1.z = maxRotLR * currModSpeed;
+                    if (bodyAngles.z > maxRotLR * currModSpeed)
+                        bodyAngles.z = maxRotLR * currModSpeed;
                 }
 
-                carBody.transform.localEulerAngles = temp1;
+                carBody.transform.localEulerAngles = bodyAngles;
             }
             else
             {
-                Vector3 tempBody = transform.localEulerAngles;
+                Vector3 carAngles = transform.localEulerAngles;
 
-                Vector3 temp1 = carBody.transform.localEulerAngles;
+                Vector3 bodyAngles = carBody.transform.localEulerAngles;
 
-                if (temp1.z > 180)
-                    temp1.z -= 360;
+                if (bodyAngles.z > 180)
+                    bodyAngles.z -= 360;
 
-                if (temp1.z < 0)
+                if (bodyAngles.z < 0)
                 {
-                    temp1.z += Time.deltaTime * maxRotLR * rotTimeLR * 0.7f;
+                    bodyAngles.z += Time.deltaTime * maxRotLR * rotTimeLR * 0.7f;
 
-                    if (temp1.z > 0)
-                        temp1.z = 0;
+                    if (bodyAngles.z > 0)
+                        bodyAngles.z = 0;
                 }
-                else if (temp1.z > 0)
+                else if (bodyAngles.z > 0)
                 {
-                    temp1.z -= Time.deltaTime * maxRotLR * rotTimeLR * 0.7f;
+                    bodyAngles.z -= Time.deltaTime * maxRotLR * rotTimeLR * 0.7f;
 
-                    if (temp1.z < 0)
-                        temp1.z = 0;
-                }
-
-                // tempBody is adjusted here but never written back to a transform.
-                if (tempBody.y < 90)
-                {
-                    tempBody.y += Time.deltaTime * maxCarRot * rotTimeLR * 0.7f;
-
-                    if (tempBody.y > 90)
-                        tempBody.y = 90;
-                }
-                else if (tempBody.y > 90)
-                {
-                    tempBody.y -= Time.deltaTime * maxCarRot * rotTimeLR * 0.7f;
-
-                    if (tempBody.y < 90)
-                        tempBody.y = 90;
+                    if (bodyAngles.z < 0)
+                        bodyAngles.z = 0;
                 }
 
+                // carAngles is adjusted here but never written back to a transform.
+                if (carAngles.y < 90)
+                {
+                    carAngles.y += Time.deltaTime * maxCarRot * rotTimeLR * 0.7f;
 
-                carBody.transform.localEulerAngles = temp1;
+                    if (carAngles.y > 90)
+                        carAngles.y = 90;
+                }
+                else if (carAngles.y > 90)
+                {
+                    carAngles.y -= Time.deltaTime * maxCarRot * rotTimeLR * 0.7f;
+
+                    if (carAngles.y < 90)
+                        carAngles.y = 90;
+                }
+
+
+                carBody.transform.localEulerAngles = bodyAngles;
             }
         }
     }

@@ -42,10 +42,10 @@ public class ShopAlertIcon : MonoBehaviour
             }
         }
 
-        float pp = Mathf.Sin(Time.time * 5);
+        float sine = Mathf.Sin(Time.time * 5);
         // The absolute sine bounces the icon from minY up to maxY and back twice per period, about
         // 1.26 s.
-        float desiredY = Mathf.Lerp(minY, maxY, Mathf.Abs(pp));
+        float desiredY = Mathf.Lerp(minY, maxY, Mathf.Abs(sine));
         icon.transform.position = new Vector3(icon.transform.position.x, desiredY, icon.transform.position.z);
     }
 

@@ -385,7 +385,7 @@ public class DataTests
         VipModeWindows.turnnsAmountLvl = 2;
         c.StartCurving();
         Assert.Equal(0.4f, Get<float>(c, "_CurveSpeedFactor"));
-        Assert.Equal(-3f, Get<float>(c, "max_l_t"));
+        Assert.Equal(-3f, Get<float>(c, "max_left_angle"));
     }
 
     [Fact]
