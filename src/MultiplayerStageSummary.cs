@@ -74,9 +74,8 @@ public class MultiplayerStageSummary : MonoBehaviour
 			win = Multiplayer.local;
 			lose = Multiplayer.online;
 
-			Sprite sprite = loseSprite;
-			Logo1.GetComponent<SpriteRenderer>().sprite = sprite;
-			Logo2.GetComponent<SpriteRenderer>().sprite = sprite;
+			Logo1.GetComponent<SpriteRenderer>().sprite = loseSprite;
+			Logo2.GetComponent<SpriteRenderer>().sprite = loseSprite;
 			Blenda1.GetComponent<MeshRenderer>().material = red;
 		}
 		else if ((Multiplayer.online.raceTime > GameController.instance.raceTime && GameController.instance.StageWon) || Multiplayer.online.endRace > 0)

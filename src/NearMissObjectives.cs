@@ -15,8 +15,6 @@ public class NearMissObjectives : MonoBehaviour
 		}
 
 		int objID = InGameTSVManager.instance.GetObjectiv(StageController.s_currentStageID);
-		int mType = InGameTSVManager.instance.GetObjectivesType(objID, StageController.s_currentStageID);
-		
 		int missionType;
 		
 		// A debugType of -1 means use the stage table; any other value forces that mission type.

@@ -190,14 +190,13 @@ public class PlayerCarControl : PlayerCarControlEngine {
     // Use this for initialization
     void Start () {
         EngineSoundController.instance.StartEngine(1000);
-        GameObject lights = Instantiate(Resources.Load<GameObject>("flareNew"));
-        Vector3 oldPos = lights.transform.localPosition;
-        Quaternion oldRot = lights.transform.localRotation;
-        lights.transform.SetParent(carBody.transform);
-        lights.GetComponent<XPosChanger>().xTarget = carCollider.transform.parent;
-        lights.transform.localPosition = oldPos;
-        lights.transform.localRotation = oldRot;
-        lightsFront = lights;
+        lightsFront = Instantiate(Resources.Load<GameObject>("flareNew"));
+        Vector3 oldPos = lightsFront.transform.localPosition;
+        Quaternion oldRot = lightsFront.transform.localRotation;
+        lightsFront.transform.SetParent(carBody.transform);
+        lightsFront.GetComponent<XPosChanger>().xTarget = carCollider.transform.parent;
+        lightsFront.transform.localPosition = oldPos;
+        lightsFront.transform.localRotation = oldRot;
         lightsFront.SetActive(false);
 
         if (Global.sceneType == Global.SceneType.night_city||InGameTSVManager.instance.GetTimeOfDay(StageController.s_currentStageID)==2)
@@ -745,9 +744,7 @@ public class PlayerCarControl : PlayerCarControlEngine {
         }
         else if (turnToZero)
         {
-            bool tempCheck = turnValue > 0f;
-
-            if (tempCheck)
+            if (turnValue > 0f)
             {
                 turnValue -= Time.deltaTime * 3f;
 
