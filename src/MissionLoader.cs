@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the current stage objective on a UI Canvas; the object is activated only for objective
-/// types 0 and 4, so for any other type it keeps whatever active state it had.
+/// Shows the current stage objective on a UI Canvas; the object is activated only for near-miss
+/// and time-attack objectives, so for any other type it keeps whatever active state it had.
 /// </summary>
 public class MissionLoader : MonoBehaviour
 {
@@ -34,16 +34,16 @@ public class MissionLoader : MonoBehaviour
         }
         switch (type)
         {
-            case 0:
+            case (int)ObjectivesController.ObjType.NearMiss:
                 gameObject.SetActive(true);
                 title.localizationId = "near_misses";
                 title.Refresh();
                 description.text = InGameTSVManager.instance.GetNearMissCount(objectiv, StageController.s_currentStageID).ToString();
                 icon.sprite = nearMissy;
                 break;
-            case 4:
+            case (int)ObjectivesController.ObjType.TimeAttack:
                 gameObject.SetActive(true);
-                title.localizationId = MenuController.GetNameModeObjective(4, true);
+                title.localizationId = MenuController.GetNameModeObjective((int)ObjectivesController.ObjType.TimeAttack, true);
                 title.Refresh();
                 // The stage start time is scaled by the selected car's extra-time modifier, e.g. a
                 // 60 s stage with a 1.5 modifier shows "90 seconds". The extraTime value is stored

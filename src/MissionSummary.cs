@@ -32,16 +32,16 @@ public class MissionSummary : MonoBehaviour
         }
         switch (type)
         {
-            case 0:
+            case (int)ObjectivesController.ObjType.NearMiss:
                 gameObject.SetActive(true);
                 title.localizationId = "near_misses";
                 title.Refresh();
                 description.text = InGameTSVManager.instance.GetNearMissCount(objectiv, StageController.s_currentStageID).ToString();
                 icon.sprite = nearMissy;
                 break;
-            case 4:
+            case (int)ObjectivesController.ObjType.TimeAttack:
                 gameObject.SetActive(true);
-                title.localizationId = MenuController.GetNameModeObjective(4, true);
+                title.localizationId = MenuController.GetNameModeObjective((int)ObjectivesController.ObjType.TimeAttack, true);
                 title.Refresh();
                 // Example: a 60 s stage with a 1.5 car modifier gives 90. The extraTime value is
                 // one-based, hence the -1.

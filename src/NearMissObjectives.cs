@@ -30,7 +30,7 @@ public class NearMissObjectives : MonoBehaviour
 		nearMissRequired = InGameTSVManager.instance.GetNearMissCount(objID, StageController.s_currentStageID);
 
 		// Type 0 is the near-miss mission; every other type hides this label.
-		if(missionType != 0)
+		if(missionType != (int)ObjectivesController.ObjType.NearMiss)
 		{
 			gameObject.SetActive(false);
 		}

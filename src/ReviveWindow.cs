@@ -27,7 +27,7 @@ public class ReviveWindow : MonoBehaviour
     #region Properties
 
     /// <summary>
-    /// In story mode with objective type 4, revive is refused once the timeout count goes above the
+    /// In story mode with a time-attack objective, revive is refused once the timeout count goes above the
     /// stage's time-attack revive count.
     /// </summary>
     public static bool CanRevive
@@ -35,7 +35,7 @@ public class ReviveWindow : MonoBehaviour
         get
         {
             var timeAttackCountRevive = InGameTSVManager.instance.TimeReviveCountTimeAttack(StageController.s_currentStageID);
-            if (Global.isStoryMode && ModeManager.Instance.objectivesController.type == 4 && timeAttackCountRevive < countReviveTimeOut)
+            if (Global.isStoryMode && ModeManager.Instance.objectivesController.type == (int)ObjectivesController.ObjType.TimeAttack && timeAttackCountRevive < countReviveTimeOut)
                 return false;
             else
                 return canReviveVideo || canReviveHard;
