@@ -1,20 +1,3 @@
-using UnityEngine;
-
-public class PlayerLevelUpRewardNormal
-{
-	public int 	rewardId;
-	public int 	softAmmount;
-	public int 	hardAmmount;
-	public int 	carId;
-	public string 	grafId;
-	public int 	forPlayerLevel;
-
-	private string LogTag = "[PlayerLevelUpRewardNormal] ";
-
-	public void Log(){
-	}
-}
-
 /// <summary>
 /// Premium rewards add a drop chance on top of the normal reward fields.
 /// </summary>
