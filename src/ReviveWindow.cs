@@ -27,8 +27,8 @@ public class ReviveWindow : MonoBehaviour
     #region Properties
 
     /// <summary>
-    /// In story mode with a time-attack objective, revive is refused once the timeout count goes above the
-    /// stage's time-attack revive count.
+    /// In story mode with a time-attack objective, revive is refused once the timeout count goes
+    /// above the stage's time-attack revive count.
     /// </summary>
     public static bool CanRevive
     {
